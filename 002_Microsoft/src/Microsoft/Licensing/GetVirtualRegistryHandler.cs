@@ -1,0 +1,7 @@
+namespace Microsoft.Licensing
+{
+	/// <summary>
+	/// Callback that supplies the virtual registry when the runtime asks for one.
+	/// </summary>
+	public delegate ISLMVirtualRegistry GetVirtualRegistryHandler();
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Base for the codec that maps opcodes to instruction objects and reads or writes opcodes on the
+/// encoded stream.
+/// </summary>
+internal abstract class InstructionFactory {
+    public abstract Lz2020_6e3db CreateInstruction(Ff2020_6e3db opCode);
+    public abstract Ff2020_6e3db ReadOpCode(EG2020_6e3db reader);
+    public abstract void WriteOpCode(Ee2020_6e3db writer, Ff2020_6e3db opCode);
+    protected InstructionFactory() {
+    }
+}

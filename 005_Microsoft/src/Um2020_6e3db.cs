@@ -1,0 +1,61 @@
+using System;
+using Microsoft.Licensing;
+using MsUtil=Microsoft.Licensing.Utils;
+
+
+internal class Um2020_6e3db : Ek2020_6e3db
+{
+    private LicenseStoreType storeType;
+    private string storeName;
+    
+    public Um2020_6e3db()
+    {
+    }
+    
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
+    public Um2020_6e3db(LicenseStoreType storeType, string storeName)
+    {
+        if (string.IsNullOrEmpty(storeName) == true)
+        {
+            throw new Exception("{A73A0500-466B-4A6B-A05E-790E414E14B7}");
+        }
+        this.storeType = storeType;
+        this.storeName = storeName;
+    }
+    
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
+    public Um2020_6e3db(byte[] data)
+    {
+        this.wff(data);
+    }
+    
+    public LicenseStoreType yql
+    {
+        get
+        {
+            return storeType;
+        }
+    }
+    
+    public string yqm
+    {
+        get
+        {
+            return storeName;
+        }
+    }
+    
+    public override void ybu(Ee2020_6e3db writer)
+    {
+        this.bjv(writer);
+        writer.gex(((byte)(storeType)));
+        writer.gex(storeName);
+    }
+    
+    public override void ybt(EG2020_6e3db reader)
+    {
+        this.wfh(reader);
+        storeType = ((LicenseStoreType)(reader.sbf()));
+        storeName = reader.sav();
+    }
+}

@@ -1,0 +1,2 @@
+internal static class ByteXorExtensions {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Maps one byte array to another.
+/// </summary>
+internal interface IByteTransform
+{
+	byte[] Transform(byte[] input);
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Norrovo.Distributor.Services.Products;
+
+/// <summary>
+/// Gives all licenses held for one product.
+/// </summary>
+internal interface IProductLicenseProvider
+{
+	IEnumerable<IProductLicense> GetLicenses(ProductId productId);
+}

@@ -1,0 +1,17 @@
+using System.Linq;
+
+// ReSharper disable once CheckNamespace
+internal class InstanceLesseeKey : zm2072_6e3db
+{
+    public InstanceLesseeKey(byte[] instanceHash) : base(instanceHash)
+    {
+    }
+
+    /// <summary>
+    /// Single() throws unless the array holds exactly one hash.
+    /// </summary>
+    public InstanceLesseeKey(byte[][] instanceHashHead)
+        : this(instanceHashHead.Single())
+    {
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a key is public or private.
+/// </summary>
+internal enum KeyVisibility
+{
+	Public,
+	Private
+}

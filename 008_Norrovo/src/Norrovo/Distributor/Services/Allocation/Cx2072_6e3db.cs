@@ -1,0 +1,17 @@
+using System.ServiceModel;
+using Norrovo.Distributor.Contracts.Server;
+
+namespace Norrovo.Distributor.Services.Allocation
+{
+    /// <summary>
+    /// One instance answers every call, so any state the base holds is shared across requests.
+    /// </summary>
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    internal class Cx2072_6e3db : CW2072_6e3db, IUsageSummary
+    {
+        public Cx2072_6e3db(Cp2072_6e3db context, Rr2072_6e3db repository,
+            Norrovo.Distributor.Services.Allocation.Reports.UsageSummaryReport report) : base(context, repository, report)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Norrovo.Distributor.Services
+{
+    /// <summary>
+    /// Maps one byte array to another.
+    /// </summary>
+    interface IDataTransform
+    {
+        byte[] Transform(byte[] data);
+    }
+}

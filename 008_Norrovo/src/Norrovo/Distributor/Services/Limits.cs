@@ -1,0 +1,10 @@
+namespace Norrovo.Distributor.Services
+{
+    enum Limits
+    {
+        /// <summary>
+        /// Equals 1024.
+        /// </summary>
+        MaxBlockSize = 1 << 10
+    }
+}

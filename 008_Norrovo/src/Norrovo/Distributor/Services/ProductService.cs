@@ -1,0 +1,49 @@
+using System.Linq;
+using AutoMapper;
+using Norrovo.Distributor.Contracts;
+using Norrovo.Distributor.Contracts.Server;
+using Norrovo.Distributor.Services.Products;
+using ProductId = Norrovo.Distributor.Contracts.ProductId;
+using System.ServiceModel;
+namespace Norrovo.Distributor.Services
+{
+	internal class ProductService
+	{
+		private readonly ProductCatalog products;
+		
+		private readonly InstalledLicenseStore installedLicenses;
+		
+		public ProductService(ProductCatalog catalog, InstalledLicenseStore licenseStore)
+		{
+			installedLicenses = licenseStore;
+			products = catalog;
+		}
+		
+		public ProductId[] AllProducts()
+		{
+			return ProductIdMapping.ToContracts(products.All());
+		}
+		
+		/// <summary>
+		/// Returns null when the catalog finds no match, instead of throwing.
+		/// </summary>
+		public ProductId Search(ProductId example)
+		{
+			Norrovo.Distributor.Services.Products.ProductId productId = products.Search(ProductIdMapping.ToInternal(example));
+			if (productId == null)
+			{
+				return null;
+			}
+			return ProductIdMapping.ToContract(productId);
+		}
+		
+		/// <summary>
+		/// Converts the contract product id to the internal form before the lookup and converts the
+		/// results back.
+		/// </summary>
+		public Norrovo.Distributor.Contracts.Server.LicenseDetail[] Installed(ProductId product)
+		{
+			return LicenseDetailMapping.ToContracts(installedLicenses.Installed(ProductIdMapping.ToInternal(product)));
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Security.Cryptography;
+
+namespace Norrovo.Norrovo.Contracts.Client {
+    static class CryptoHasher {
+        public static byte[] Hash(byte[] source) {
+            using (var hasher = SHA512.Create()) {
+                return hasher.ComputeHash(source);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+using Distributor = Norrovo.Distributor.Services.Core;
+
+[RunInstaller(true)]
+public class PermutationInstaller : Norrovo.Licensing.Installation.PermutationInstallerBase
+{
+    public PermutationInstaller() :
+        base(cw2072_6e3db.ndy)
+    { }
+}

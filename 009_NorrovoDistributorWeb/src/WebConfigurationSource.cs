@@ -1,0 +1,16 @@
+using System.Configuration;
+using System.Web.Configuration;
+using Norrovo.Distributor.Core.ServiceResolver;
+
+namespace Norrovo.Distributor.Web
+{
+  public class WebConfigurationSource : ConfigurationSource
+  {
+    public Configuration Configuration
+    {
+      // Opens the configuration again on every get. A null path means the web.config at the
+      // application root.
+      get { return WebConfigurationManager.OpenWebConfiguration(null); }
+    }
+  }
+}
