@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Runtime.Serialization;
 using Microsoft.Licensing.ActivationWS;
-using Microsoft.Licensing.Internal;
 using Microsoft.Licensing.Utils;
 
 namespace Microsoft.Licensing

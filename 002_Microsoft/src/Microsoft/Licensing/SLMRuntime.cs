@@ -123,7 +123,7 @@ namespace Microsoft.Licensing
         /// </summary>
         private void UnInitialize2(string permutationShortId)
         {
-            m_licensedAssembly.UnInitialize2(permutationShortId);
+            m_licensedAssembly.VerifyPermutationShortId(permutationShortId);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Microsoft.Licensing
 
         private ISLMRuntimeImpl internalRuntime
         {
-            get { return m_licensedAssembly.ImplInterface; }
+            get { return m_licensedAssembly.PermutationImplementation; }
         }
         #endregion ISLMRuntime implementation
 

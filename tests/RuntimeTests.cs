@@ -1,0 +1,36 @@
+using System;
+using Microsoft.Licensing;
+using Xunit;
+
+namespace Norrovo.Distributor.Tests
+{
+    public class RuntimeTests
+    {
+        [Fact]
+        public void ExecuteMethodFromAnUnprotectedAssemblyIsRefusedByTheRuntime()
+        {
+            var e = Assert.ThrowsAny<Exception>(
+                () => SLMRuntime.ExecuteMethod(this, "52223376ae1e44339633d4866ef1ce42", "", new object[0], null, null));
+
+            Assert.Equal("ImplementationLoadException", e.GetType().Name);
+            Assert.Contains("Short Code: b0eb8", e.Message);
+        }
+
+        [Theory]
+        [InlineData(null)]
+        [InlineData("1a2b")]
+        [InlineData("1a2b3c")]
+        [InlineData("1a2g3")]
+        public void PermutationShortIdMustBeFiveHexDigits(string id)
+        {
+            Assert.Throws<ArgumentException>(() => SLMRuntimeFactory.ValidatePermutationShortId(id));
+        }
+
+        [Fact]
+        public void FactoryRefusesToCreateARuntimeWithoutItsAssembly()
+        {
+            SLMRuntimeFactory.ValidatePermutationShortId("1A2b3");
+            Assert.Throws<InvalidOperationException>(() => new SLMRuntimeFactory { PermutationShortId = "1a2b3" }.CreateSLMRuntime());
+        }
+    }
+}
