@@ -1,6 +1,6 @@
 using Microsoft.Licensing;
 
-namespace Norrovo.Norrovo.Contracts.Client {
+namespace Norrovo.Distributor.Contracts.Client {
     static class BitwiseHelpers {
         public static byte[] Xor(byte[] array, byte key) {
             var output = new byte[array.Length];

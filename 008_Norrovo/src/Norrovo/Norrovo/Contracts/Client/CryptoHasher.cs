@@ -1,6 +1,6 @@
 using System.Security.Cryptography;
 
-namespace Norrovo.Norrovo.Contracts.Client {
+namespace Norrovo.Distributor.Contracts.Client {
     static class CryptoHasher {
         public static byte[] Hash(byte[] source) {
             using (var hasher = SHA512.Create()) {
