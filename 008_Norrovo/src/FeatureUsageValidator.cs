@@ -17,6 +17,6 @@ internal class FeatureUsageValidator
         args[0] = productId;
         args[1] = resource;
         args[2] = count;
-        return (bool)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "3ec7b90fe3454fe28b6baee447d9cb5d", "", args);
+        return (bool)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "3ec7b90fe3454fe28b6baee447d9cb5d", "", args, null, null);
     }
 }

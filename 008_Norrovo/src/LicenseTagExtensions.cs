@@ -11,21 +11,21 @@ internal static class LicenseTagExtensions
     }
     public static bool IsSeatBased(this Licensing.ILicense license)
     {
-        return license.HasTag(JW2072_6e3db.tox);
+        return license.HasTag(LicensePropertyNames.SeatBased);
     }
     public static bool RequiresClient(this Licensing.ILicense license)
     {
-        return license.HasTag(JW2072_6e3db.toy);
+        return license.HasTag(LicensePropertyNames.RequiresClient);
     }
     public static bool RequiresNamedUsers(this Licensing.ILicense license)
     {
-        return license.HasTag(JW2072_6e3db.toz);
+        return license.HasTag(LicensePropertyNames.RequiresNamedUsers);
     }
     public static int? NamedUserLockDuration(this Licensing.ILicense license)
     {
-        if (!license.HasTag(JW2072_6e3db.toz)) { return null; }
+        if (!license.HasTag(LicensePropertyNames.RequiresNamedUsers)) { return null; }
         var value = 0;
-        int.TryParse(license.CustomTags.Single(tag => tag.Name == JW2072_6e3db.toz).Value, out value);
+        int.TryParse(license.CustomTags.Single(tag => tag.Name == LicensePropertyNames.RequiresNamedUsers).Value, out value);
         return value;
     }
 }

@@ -6,13 +6,13 @@ internal static class LimitConversions
 {
     internal static DateTime? ToOptionalDate(this DateTime value)
     {
-        if (VP2072_6e3db.rym(value)) { return default(DateTime?); }
+        if (Norrovo.Distributor.Server.Licensing.LimitValueHelper.IsUnlimited(value)) { return default(DateTime?); }
         return value;
     }
 
     internal static TimeSpan? ToOptionalTime(this TimeSpan value)
     {
-        if (VP2072_6e3db.rym(value)) { return default(TimeSpan?); }
+        if (Norrovo.Distributor.Server.Licensing.LimitValueHelper.IsUnlimited(value)) { return default(TimeSpan?); }
         return value;
     }
 
@@ -27,7 +27,7 @@ internal static class LimitConversions
     }
     private static uint? ToOptionalValue(this uint value)
     {
-        if (VP2072_6e3db.rym(value)) { return null; }
+        if (Norrovo.Distributor.Server.Licensing.LimitValueHelper.IsUnlimited(value)) { return null; }
         return value;
     }
     internal static int? ClampToInt(this uint? value)
@@ -42,6 +42,6 @@ internal static class LimitConversions
         object[] args = new object[2];
         args[0] = date;
         args[1] = gracePeriod;
-        return (DateTime)Microsoft.Licensing.SLMRuntime.ExecuteMethod(null, "b939cb44671845d78195d982945e2dd3", "", args);
+        return (DateTime)Microsoft.Licensing.SLMRuntime.ExecuteMethod(null, "b939cb44671845d78195d982945e2dd3", "", args, null, null);
     }
 }

@@ -20,7 +20,7 @@ internal class LimitationSet
         args[1] = firstFlag;
         args[2] = secondFlag;
         args[3] = thirdFlag;
-        Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "7a61c3e224b2463eb4165c14f615ce7c", "", args);
+        Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "7a61c3e224b2463eb4165c14f615ce7c", "", args, null, null);
     }
 
     public IEnumerable<string> ResourceNames { get { return System.Linq.Enumerable.Select(Groups, group => group.Key); } }
@@ -38,7 +38,7 @@ internal class LimitationSet
     {
         object[] args = new object[1];
         args[0] = resource;
-        return (bool)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "dc23f62d978543d89b75561518c82fd7", "", args);
+        return (bool)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "dc23f62d978543d89b75561518c82fd7", "", args, null, null);
     }
     
     internal bool NeedsNoUsageGathering(M.FeatureResource resource)

@@ -23,8 +23,8 @@ namespace Norrovo.Distributor.Services
 		{
 			// The blobs are materialised before packing, so the source is enumerated exactly once
 			// per call.
-			byte[][] a = System.Linq.Enumerable.ToArray(licenseBlobs.FetchLicenses(ProductIdMapping.ToInternal(productId)));
-			return ConfigurationBatch.Pack(a);
+			byte[][] a = System.Linq.Enumerable.ToArray(licenseBlobs.FetchLicenses(WcfMappings.ProductMappings.MapToProductId(productId)));
+			return ChunkCombiner.Combine(a);
 		}
 	}
 }

@@ -137,7 +137,7 @@ namespace Norrovo.Distributor.Services
 			return _slmRuntime.LicenseStores.LocalLicenseStores
 				.SelectMany(los => los.InstalledLicenses, (los, license) => new { los, license })
 				.Where(x => x.license.Vendor == VendorName)
-				.Select(x => new Core.License(x.license));
+				.Select(x => new Core.License.License(x.license));
 		}
 
 		internal IEnumerable<IDistributorLicense> UpgradableLicenses(ProductId productId)
@@ -176,7 +176,7 @@ namespace Norrovo.Distributor.Services
 		{
 			// Assumes every license came from UpgradableLicenses, which only yields Core.License;
 			// any other type throws an invalid cast.
-			return ((Core.License)license).IsActive();
+			return ((Core.License.License)license).IsActive();
 		}
 
 		private IEnumerable<ProductId> ProductIds(Predicate<ProductId> productIdPredicate)

@@ -22,7 +22,7 @@ namespace Norrovo.Distributor.Services
 		public LicenseBlob[] FetchCandidates(ProductId productId)
 		{
 			// Yields an empty array when the source returns no licenses.
-			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(licenseBlobs.FetchLicenses(ProductIdMapping.ToInternal(productId)), (byte[] content) => new LicenseBlob { Content = content }));
+			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(licenseBlobs.FetchLicenses(WcfMappings.ProductMappings.MapToProductId(productId)), (byte[] content) => new LicenseBlob { Content = content }));
 		}
 	}
 }

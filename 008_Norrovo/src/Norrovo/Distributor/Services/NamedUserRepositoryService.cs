@@ -28,13 +28,13 @@ namespace Norrovo.Distributor.Services
 		{
 			// The contract product id is mapped twice, once for the storage lookup and once for
 			// the store itself. Both must name the same product.
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(ProductIdMapping.ToInternal(productId)), settings, ProductIdMapping.ToInternal(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			return NamedUserMapping.ToContracts(a.All());
 		}
 		
 		void Norrovo.Distributor.Contracts.Server.INamedUserRepository.Assign(ProductId productId, string username, int lockDuration)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(ProductIdMapping.ToInternal(productId)), settings, ProductIdMapping.ToInternal(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			// Store exceptions are turned into typed faults so the client gets a reason code
 			// instead of a generic fault.
 			try
@@ -57,7 +57,7 @@ namespace Norrovo.Distributor.Services
 		
 		void Norrovo.Distributor.Contracts.Server.INamedUserRepository.Unassign(ProductId productId, string username)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(ProductIdMapping.ToInternal(productId)), settings, ProductIdMapping.ToInternal(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			try
 			{
 				a.Unassign(username);
@@ -78,7 +78,7 @@ namespace Norrovo.Distributor.Services
 		
 		Norrovo.Distributor.Contracts.NamedUserAvailablePosition[] Norrovo.Distributor.Contracts.Server.INamedUserRepository.Available(ProductId productId)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(ProductIdMapping.ToInternal(productId)), settings, ProductIdMapping.ToInternal(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			return NamedUserMapping.ToAvailablePositions(a.Available());
 		}
 	}

@@ -7,8 +7,8 @@ namespace Norrovo.Distributor.Services
 	using Norrovo.Distributor.Contracts.Server;
 	using Norrovo.Distributor.Services.Allocation.Reports;
 	using Norrovo.Distributor.Services.Allocation;
-	using Norrovo.Distributor.Services.Allocation.Checkout;
 	using Norrovo.Distributor.Services.WcfMappings;
+	using Norrovo.Distributor.Services.Core.License;
 
 	static class OnLeaseReports
 	{

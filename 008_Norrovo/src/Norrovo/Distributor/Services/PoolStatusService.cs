@@ -21,7 +21,7 @@ namespace Norrovo.Distributor.Services
 		
 		public Norrovo.Distributor.Contracts.Server.PoolContent Summary(Norrovo.Distributor.Contracts.ProductId productId)
 		{
-			return PoolContentMapping.ToContract(poolStatus.GetContent(ProductIdMapping.ToInternal(productId)));
+			return PoolContentMapping.ToContract(poolStatus.GetContent(WcfMappings.ProductMappings.MapToProductId(productId)));
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace Norrovo.Distributor.Services
 		
 		public ProductId[] AllProducts()
 		{
-			return ProductIdMapping.ToContracts(products.All());
+			return WcfMappings.ProductMappings.MapToContracts(products.All());
 		}
 		
 		/// <summary>
@@ -29,12 +29,12 @@ namespace Norrovo.Distributor.Services
 		/// </summary>
 		public ProductId Search(ProductId example)
 		{
-			Norrovo.Distributor.Services.Products.ProductId productId = products.Search(ProductIdMapping.ToInternal(example));
+			Norrovo.Distributor.Services.Products.ProductId productId = products.Search(WcfMappings.ProductMappings.MapToProductId(example));
 			if (productId == null)
 			{
 				return null;
 			}
-			return ProductIdMapping.ToContract(productId);
+			return WcfMappings.ProductMappings.MapToContract(productId);
 		}
 		
 		/// <summary>
@@ -43,7 +43,7 @@ namespace Norrovo.Distributor.Services
 		/// </summary>
 		public Norrovo.Distributor.Contracts.Server.LicenseDetail[] Installed(ProductId product)
 		{
-			return LicenseDetailMapping.ToContracts(installedLicenses.Installed(ProductIdMapping.ToInternal(product)));
+			return WcfMappings.LicenseMappings.MapToServerContract(installedLicenses.Installed(WcfMappings.ProductMappings.MapToProductId(product)));
 		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Linq;
-using Log4net.Services;
+using Norrovo.Distributor.Services.Allocation.Repository;
 using log4net;
 using Ninject;
 using Ninject.Modules;
@@ -48,7 +48,7 @@ namespace Norrovo.Distributor.Services {
 
             Bind<LogSink>().ToMethod(context=>SystemDiagnosticsTraceLogSinkFactory.Instance.CreateFor(context.Request.Target.Type));
             Bind<SettingsReader>().To<ConfigurationManagerAppSettingsReader>();
-            Bind<ILog>().ToMethod(x=>LogService.GetLog4NetLogger());
+            Bind<ILog>().ToMethod(x=>AllocationOperationAuditLoggerFactory.GetLogger());
             Bind<ICommunicationCryptographyKeyProvider>().To<CommunicationCryptographyKeyProvider>();
             Bind<ILicenseProcurementService>().To<LicenseProcurementService>();
 

@@ -5,12 +5,7 @@ namespace Norrovo.Distributor.Services
 	using System.ServiceModel;
 
 	using Norrovo.Distributor.Contracts.Client.Diagnostics;
-	using Norrovo.Distributor.Core.Composition;
-	using Norrovo.Distributor.Core.License.Activation.Online;
 	using Norrovo.Distributor.Core.Logging;
-	using Norrovo.Distributor.Core.Utility;
-	using Norrovo.Distributor.Messages;
-	using Norrovo.Distributor.Messages.Internal;
 
 	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
 	class ServiceVersion : IServiceVersion

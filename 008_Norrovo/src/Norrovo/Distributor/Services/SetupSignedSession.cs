@@ -7,7 +7,6 @@ namespace Norrovo.Distributor.Services {
 	using Norrovo.Distributor.Contracts.Client;
 	using Norrovo.Distributor.Core.Logging;
 	using Norrovo.Distributor.Internal;
-	using Norrovo.Distributor.Internal.Cryptography;
 
 	/// <summary>
 	/// Single instance mode means one object serves every call, so its fields are shared by all

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-namespace Norrovo.Distributor.Services.Core
+namespace Norrovo.Distributor.Services.Core.License
 {
     using Licensing = Microsoft.Licensing;
 
-    public class License : Ci2072_6e3db
+    public class License : IDistributorLicense
     {
         private readonly Licensing.ILicense innerLicense;
 
@@ -26,13 +26,13 @@ namespace Norrovo.Distributor.Services.Core
         }
 
 
-        Products.ProductId Ci2072_6e3db.xke
+        Products.ProductId IDistributorLicense.ProductId
         {
-            get { return CA2072_6e3db.ccn(innerLicense.ProductName, innerLicense.ProductVersion); }
+            get { return new Products.ProductId(innerLicense.ProductName, innerLicense.ProductVersion); }
         }
 
 
-        LicenseDetail Ci2072_6e3db.ytv()
+        LicenseDetail IDistributorLicense.ytv()
         {
             return new LicenseDetail(
                 innerLicense.ActivationKey,
@@ -51,16 +51,16 @@ namespace Norrovo.Distributor.Services.Core
                 innerLicense.Features);
         }
 
-        ActivationSummary Ci2072_6e3db.ytw()
+        ActivationSummary IDistributorLicense.ytw()
         {
-            return new ActivationSummary(innerLicense.ActivationKey, ((Ci2072_6e3db)this).xke);
+            return new ActivationSummary(innerLicense.ActivationKey, ((IDistributorLicense)this).ProductId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        ActivationResult Ci2072_6e3db.ytx()
+        ActivationResult IDistributorLicense.ytx()
         {
             object[] args = new object[0];
-            return (ActivationResult)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "67c2ffea59ff4b5ea871ed7a0a172818", "", args);
+            return (ActivationResult)Microsoft.Licensing.SLMRuntime.ExecuteMethod(this, "67c2ffea59ff4b5ea871ed7a0a172818", "", args, null, null);
         }
 
         public bool IsSeatBased { get { return innerLicense.IsSeatBased(); } }
@@ -100,6 +100,7 @@ namespace Norrovo.Distributor.Services.Core
                         requiresGatherUsage: ff.IsGatherUsage || !ff.Limitations.IsUnlimited(ff.Limitations.TotalUsageLimit)));
             return limitations;
         }
+    }
         
         /// <summary>
         /// Licentie resource in de server datacontracts.
@@ -205,7 +206,7 @@ namespace Norrovo.Distributor.Services.Core
             private readonly DateTime? expireDate;
             private readonly DateTime actualExpirationDate;
             private readonly bool canBeCheckedOut;
-            private readonly License.LicenseFeature[] features;
+            private readonly LicenseFeature[] features;
             private readonly bool isSeatBased;
             private readonly bool requiresNamedUsers;
             private readonly int? namedUserLockDuration;
@@ -226,7 +227,7 @@ namespace Norrovo.Distributor.Services.Core
                 this.isSeatBased = isSeatBased;
                 this.requiresNamedUsers = requiresNamedUsers;
                 this.namedUserLockDuration = namedUserLockDuration;
-                features = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(collection, feature => new License.LicenseFeature(feature.Name, feature.Limitations.ConcurrentUsageLimit.ToOptionalCount(), feature.Limitations.ExpireDate.ToOptionalDate(), feature.Limitations.TotalUsageLimit.ToOptionalCount(), feature.Limitations.WorkingTimeLimit.ToOptionalTime())));
+                features = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(collection, feature => new LicenseFeature(feature.Name, feature.Limitations.ConcurrentUsageLimit.ToOptionalCount(), feature.Limitations.ExpireDate.ToOptionalDate(), feature.Limitations.TotalUsageLimit.ToOptionalCount(), feature.Limitations.WorkingTimeLimit.ToOptionalTime())));
             }
 
             public string ActivationKey { get { return activationKey; } }
@@ -243,7 +244,7 @@ namespace Norrovo.Distributor.Services.Core
             public bool IsSeatBased { get { return isSeatBased; } }
             public bool RequiresNamedUsers { get { return requiresNamedUsers; } }
             public int? NamedUserLockDuration { get { return namedUserLockDuration; } }
-            public License.LicenseFeature[] Features { get { return features; } }
+            public LicenseFeature[] Features { get { return features; } }
         }
 
         public sealed class LicenseFeature
@@ -326,5 +327,4 @@ namespace Norrovo.Distributor.Services.Core
             ForeignVendor,
             Invalid
         }
-    }
 }

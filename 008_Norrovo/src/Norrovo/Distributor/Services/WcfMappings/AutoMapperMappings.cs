@@ -18,9 +18,8 @@ namespace Norrovo.Distributor.Services.WcfMappings
 		/// </summary>
 		public static void Register()
 		{
-		    OnInternalUsage.CreateMaps();
-            OnContentResponse.CreateMaps();
-            OnClientDataResponse.CreateMaps();
+		    ProductMappings.CreateMappings();
+            LicenseMappings.CreateMappings();
             OnLeaseReports.CreateMaps();
             OnNamedUsers.CreateMaps();
 		}

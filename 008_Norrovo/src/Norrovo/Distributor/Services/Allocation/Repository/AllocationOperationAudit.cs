@@ -28,7 +28,7 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
             {
                 foreach (var context in next)
                 {
-                    Write(context.Context.DisplayName, AllocationOperation.OpenSession, context.Features);
+                    Write(context.Context.DisplayName, UsageEventType.OpenSession, context.Features);
                 }
                 return;
             }
@@ -46,9 +46,9 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
             var relevantCurrent = current.Except(next, new HasEqualInstanceHash()).ToArray();
             foreach (var relevantContext in relevantCurrent)
             {
-                Write(relevantContext.Context.DisplayName, AllocationOperation.Released,
+                Write(relevantContext.Context.DisplayName, UsageEventType.Released,
                       relevantContext.Features);
-                Write(relevantContext.Context.DisplayName, AllocationOperation.CloseSession);
+                Write(relevantContext.Context.DisplayName, UsageEventType.CloseSession);
             }
         }
 
@@ -59,8 +59,8 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
             var relevantNext = next.Except(current, new HasEqualInstanceHash());
             foreach (var relevantContext in relevantNext)
             {
-                Write(relevantContext.Context.DisplayName, AllocationOperation.OpenSession);
-                Write(relevantContext.Context.DisplayName, AllocationOperation.Acquired, relevantContext.Features);
+                Write(relevantContext.Context.DisplayName, UsageEventType.OpenSession);
+                Write(relevantContext.Context.DisplayName, UsageEventType.Acquired, relevantContext.Features);
             }
         }
 
@@ -73,13 +73,13 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
                 // so next must not contain duplicate instance hashes.
                 var removedFeatures = i.Features.Except(next.Single(x => x.Context.InstanceHash.SequenceEqual(i.Context.InstanceHash)).Features);
                 if(removedFeatures.Any())
-                    Write(i.Context.DisplayName, AllocationOperation.Released,
+                    Write(i.Context.DisplayName, UsageEventType.Released,
                           removedFeatures.ToArray());
                 var addedFeatures = next.Single(x => x.Context.InstanceHash.SequenceEqual(i.Context.InstanceHash))
                        .Features.Except(i.Features);
 
                 if(addedFeatures.Any())
-                    Write(i.Context.DisplayName, AllocationOperation.Acquired,
+                    Write(i.Context.DisplayName, UsageEventType.Acquired,
                           addedFeatures.ToArray());
             }
         }
@@ -88,7 +88,7 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
         /// A non-null features array must not be empty, because Aggregate throws on an empty
         /// sequence. Features are joined with commas, so each one becomes its own CSV column.
         /// </summary>
-        private void Write(string lesseeDisplayName, AllocationOperation open, string[] features = null)
+        private void Write(string lesseeDisplayName, UsageEventType open, string[] features = null)
         {
             if (features == null)
             {
@@ -142,7 +142,7 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
             var hier = (Hierarchy)LogManager.GetRepository();
             hier.Threshold = log4net.Core.Level.Info;
 
-            var logger = hier.LoggerFactory.CreateLogger("Usage");
+            var logger = hier.LoggerFactory.CreateLogger(hier, "Usage");
             logger.Hierarchy = hier;
             // Relative path, so the folder depends on the process working directory.
             logger.AddAppender(CreatorAppender("Usage", @".\Usage\"));

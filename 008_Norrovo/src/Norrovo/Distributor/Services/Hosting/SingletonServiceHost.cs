@@ -1,0 +1,28 @@
+using System.Linq;
+using System.ServiceModel;
+using Norrovo.Distributor.Core.ServiceResolver;
+
+namespace Norrovo.Distributor.Services.Hosting
+{
+    /// <summary>
+    /// Hosts one service instance at the address the resolver gives its contract, over
+    /// WSHttpBinding with no security and messages up to 4 MB, as the clients call it.
+    /// </summary>
+    internal class SingletonServiceHost : ServiceHost
+    {
+        public SingletonServiceHost(object singletonInstance, AddressForInterfaceResolver addressForInterfaceResolver)
+            : base(singletonInstance)
+        {
+            var contract = singletonInstance.GetType().GetInterfaces().Single(i => i.IsDefined(typeof(ServiceContractAttribute), false));
+            var binding = new WSHttpBinding(SecurityMode.None) { MaxReceivedMessageSize = 4194304 };
+            AddServiceEndpoint(contract, binding, addressForInterfaceResolver.Resolve(contract.FullName));
+        }
+    }
+
+    /// <summary>
+    /// Resolved once while ServiceModule loads; it holds nothing.
+    /// </summary>
+    internal class ServiceHostSource
+    {
+    }
+}

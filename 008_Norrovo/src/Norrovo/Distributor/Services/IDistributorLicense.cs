@@ -1,0 +1,18 @@
+using Norrovo.Distributor.Services.Core.License;
+
+namespace Norrovo.Distributor.Services
+{
+    /// <summary>
+    /// A license of the distributor's vendor, as the runtime holds it for one product.
+    /// </summary>
+    internal interface IDistributorLicense
+    {
+        Products.ProductId ProductId { get; }
+
+        LicenseDetail ytv();
+
+        ActivationSummary ytw();
+
+        ActivationResult ytx();
+    }
+}

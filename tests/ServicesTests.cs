@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using Ninject;
+using Norrovo.Distributor.Contracts.Client.Diagnostics;
+using Norrovo.Distributor.Server.HostedApplications;
+using Norrovo.Distributor.Services;
+using Xunit;
+
+namespace Norrovo.Distributor.Tests
+{
+    public class ServicesTests
+    {
+        private static readonly IKernel Kernel = new StandardKernel(new ServiceModule());
+
+        private static T Service<T>(string className)
+        {
+            return (T)Kernel.Get(typeof(ServiceModule).Assembly.GetType("Norrovo.Distributor.Services." + className, true));
+        }
+
+        [Fact]
+        public void ServiceModuleBindsOneNamedHostPerServiceContract()
+        {
+            var names = Kernel.GetAll<NamedService>().Select(s => s.Name).ToList();
+
+            Assert.Contains(typeof(IServiceVersion).FullName, names);
+            Assert.Equal(names.Count, names.Distinct().Count());
+        }
+
+        [Fact]
+        public void ServiceVersionIsTheServicesFileVersion()
+        {
+            Assert.Equal(FileVersionInfo.GetVersionInfo(typeof(ServiceModule).Assembly.Location).FileVersion,
+                Service<IServiceVersion>("ServiceVersion").ServiceVersion());
+        }
+    }
+}
