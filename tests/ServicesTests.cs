@@ -18,6 +18,19 @@ namespace Norrovo.Distributor.Tests
             return (T)Kernel.Get(typeof(ServiceModule).Assembly.GetType("Norrovo.Distributor.Services." + className, true));
         }
 
+        /// <summary>
+        /// The innermost cause is thrown by the licensing runtime itself: with no permutation the
+        /// runtime refuses to serve the protected code.
+        /// </summary>
+        internal static void AssertRefusedByTheRuntime(Exception e)
+        {
+            while (e.InnerException != null)
+            {
+                e = e.InnerException;
+            }
+            Assert.Equal(typeof(Microsoft.Licensing.SLMRuntime).Assembly, e.TargetSite.DeclaringType.Assembly);
+        }
+
         [Fact]
         public void ServiceModuleBindsOneNamedHostPerServiceContract()
         {
@@ -32,6 +45,14 @@ namespace Norrovo.Distributor.Tests
         {
             Assert.Equal(FileVersionInfo.GetVersionInfo(typeof(ServiceModule).Assembly.Location).FileVersion,
                 Service<IServiceVersion>("ServiceVersion").ServiceVersion());
+        }
+
+        [Theory]
+        [InlineData("VendorInformation")]
+        [InlineData("SetupSignedSession")]
+        public void ServicesOverTheDistributorRuntimeAreRefusedByTheRuntime(string className)
+        {
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));
         }
     }
 }

@@ -11,7 +11,7 @@ using Norrovo.Runtime.Core.Warnings;
 /// Registry-backed settings store for one of three fixed locations; every read and write goes
 /// through a RegistryKeyAccess rooted at the chosen hive and sub path.
 /// </summary>
-class RegistryStore : VH2072_6e3db
+class RegistryStore : StorageProvider
 {
     private readonly RegistryKeyAccess keyAccess;
 
@@ -25,19 +25,19 @@ class RegistryStore : VH2072_6e3db
         string path;
         switch (location)
         {
-            case StoreLocation.MachineConcurrent:
+            case StoreLocation.LegacyRegistry:
                 {
                     key = Registry.LocalMachine;
                     path = string.Format(@"Microsoft\SLP Services");
                     break;
                 }
-            case StoreLocation.Machine:
+            case StoreLocation.Registry:
                 {
                     key = Registry.LocalMachine;
                     path = @"RalviTo\SLP Services";
                     break;
                 }
-            case StoreLocation.User:
+            case StoreLocation.UserProfile:
                 {
                     // The user store lives under the current user's hive, so each user gets a
                     // separate copy of its values.
@@ -61,7 +61,7 @@ class RegistryStore : VH2072_6e3db
         this.keyAccess = new RegistryKeyAccess(path, rootKey, new DefaultSrtWarner());
     }
 
-    public override bool yhm
+    public override bool IsSupported
     {
         get
         {
@@ -69,12 +69,12 @@ class RegistryStore : VH2072_6e3db
         }
     }
 
-    public override bool uyx()
+    public override bool CanRead()
     {
         return this.keyAccess.CanOpenRoot();
     }
 
-    public override bool uyy()
+    public override bool CanWrite()
     {
         return this.keyAccess.RootExists();
     }
@@ -84,7 +84,7 @@ class RegistryStore : VH2072_6e3db
     /// create-subkey, enumerate, notify and read-permission rights, inherited by all subkeys and
     /// values. This lets non-admin processes write values under a key first created by an admin.
     /// </summary>
-    public override void uyz()
+    public override void Reset()
     {
         using (RegistryKey key = this.keyAccess.OpenOrCreateRoot())
         {
@@ -109,7 +109,7 @@ class RegistryStore : VH2072_6e3db
     /// Returns defaultValue when the subkey is missing as well as when the value is missing; any
     /// other failure is wrapped in GenException naming the value.
     /// </summary>
-    public override object uza(string subKey, string name, object defaultValue)
+    public override object ReadValue(string subKey, string name, object defaultValue)
     {
         // Locking on the type object serialises all reads and writes across every RegistryStore
         // instance in the process, not just this one.
@@ -136,7 +136,7 @@ class RegistryStore : VH2072_6e3db
     /// A null value deletes the named value instead of writing it. The root must already exist;
     /// this method creates missing subkeys but never the root itself.
     /// </summary>
-    public override void uzb(string subKey, string name, object value)
+    public override void WriteValue(string subKey, string name, object value)
     {
         if (!this.keyAccess.RootExists())
         {

@@ -125,7 +125,15 @@ namespace Ninject
                 var argument = arguments.FirstOrDefault(a => a.Name == p.Name);
                 return argument != null ? argument.GetValue(context, target) : Resolve(new Request(p.ParameterType, request, target, new IParameter[0]));
             }).ToArray();
-            return constructor.Invoke(values);
+            try
+            {
+                return constructor.Invoke(values);
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
         }
 
         private bool CanResolve(Type service, Request parent)

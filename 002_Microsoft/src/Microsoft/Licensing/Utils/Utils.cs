@@ -45,6 +45,11 @@ namespace Microsoft.Licensing.Utils
             : base(args == null || args.Length == 0 ? message : string.Format(message, args))
         {
         }
+
+        public GenException(Exception inner, string message, params object[] args)
+            : base(args == null || args.Length == 0 ? message : string.Format(message, args), inner)
+        {
+        }
     }
 
     public static class StringUtil

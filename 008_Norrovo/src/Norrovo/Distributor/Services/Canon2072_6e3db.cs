@@ -39,8 +39,8 @@ namespace Norrovo.Distributor.Services
 				{
 					// Disabling persistent store support and pinning the machine account keeps
 					// licenses to the machine store, never a per-user store.
-					e.Customizations.PersistentStoreSupport = PersistentStoreSupport.Disabled;
-					e.Customizations.StoreLocation = StoreLocation.MachineAccount;
+					e.Customizations.PersistentStoreSupport = PersistentStoreSupport.None;
+					e.Customizations.StoreLocation = StoreLocation.Registry;
 
 				};
 		}
@@ -112,7 +112,7 @@ namespace Norrovo.Distributor.Services
 				{
 					// Absolute kind makes the constructor throw if the formatted activation
 					// address is relative or malformed.
-					return new Uri(ActivationUriFormatter.Format(_slmRuntime.Activation), UriKind.Absolute);
+					return new Uri(_slmRuntime.Activation.GetActivationServiceUrl(), UriKind.Absolute);
 				}
 			}
 		}
@@ -176,7 +176,7 @@ namespace Norrovo.Distributor.Services
 		{
 			// Assumes every license came from UpgradableLicenses, which only yields Core.License;
 			// any other type throws an invalid cast.
-			return ((Core.License.License)license).IsActive();
+			return ((Core.License.License)license).IsValidDistributor();
 		}
 
 		private IEnumerable<ProductId> ProductIds(Predicate<ProductId> productIdPredicate)
@@ -237,7 +237,7 @@ namespace Norrovo.Distributor.Services
 		private void ExecuteInvariantSlmRuntimeOp(
 			Action<Microsoft.Licensing.ISLMRuntime> action)
 		{
-			ExecuteInvariantSlmRuntimeOp(action.ToFunction());
+			ExecuteInvariantSlmRuntimeOp(action.ToFunc());
 		}
 
 		private T ExecuteInvariantSlmRuntimeOp<T>(
@@ -255,19 +255,19 @@ namespace Norrovo.Distributor.Services
 			return _slmRuntime.LicenseStores.MachineStore.StoreId;
 		}
 
-		private void ExecuteInvariantLocalStoreOp(Action<LocalValueStore> action)
+		private void ExecuteInvariantLocalStoreOp(Action<Store> action)
 		{
-			ExecuteInvariantLocalStoreOp(action.ToFunction());
+			ExecuteInvariantLocalStoreOp(action.ToFunc());
 		}
 
 		private T ExecuteInvariantLocalStoreOp<T>(
-			Func<LocalValueStore, T> func)
+			Func<Store, T> func)
 		{
 			lock (_slmRuntime)
 			{
-				// A new LocalValueStore per call, bound to the configured machine account
+				// A new Store per call, bound to the configured machine account
 				// location, used only inside the lock.
-				return func(new LocalValueStore(_slmRuntime.Customizations.StoreLocation));
+				return func(new Store(_slmRuntime.Customizations.StoreLocation));
 			}
 		}
 

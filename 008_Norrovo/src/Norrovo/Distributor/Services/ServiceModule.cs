@@ -59,6 +59,7 @@ namespace Norrovo.Distributor.Services {
             Bind<IProductProvider>().To<ProductProvider>();
             Bind<ILicenseRepository>().To<LicenseRepository>();
             Bind<IActivationServerProxy>().To<ActivationServerProxy>();
+            Bind<DistributorRuntime>().ToSelf().InSingletonScope();
             
             Kernel.Bind(p=>p.FromAssemblyContaining(typeof (ServiceModule)).IncludingNonePublicTypes().SelectAllClasses().WithAttribute<ServiceBehaviorAttribute>().BindWith<ServiceHostBinder>());
             Bind<ServiceHostSource>().ToSelf();

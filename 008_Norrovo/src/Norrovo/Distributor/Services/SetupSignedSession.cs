@@ -16,9 +16,9 @@ namespace Norrovo.Distributor.Services {
 	class SetupSignedSession : ISetupSignedSession
 	{
 		readonly LogSink _log;
-		readonly IntuitiveContext _servicesContext;
+		readonly DistributorRuntime _servicesContext;
 
-		public SetupSignedSession(LogSink log, IntuitiveContext servicesContext)
+		public SetupSignedSession(LogSink log, DistributorRuntime servicesContext)
 		{
 			_servicesContext = servicesContext;
 			_log = log;

@@ -11,11 +11,11 @@ namespace Norrovo.Distributor.Services
     /// </summary>
     internal class Store
     {
-        private readonly BasicStore svcobj;
+        private readonly RegistryStore svcobj;
         
         internal Store(StoreLocation storeLocation)
         {
-            this.svcobj = BasicStore.New(storeLocation);
+            this.svcobj = RegistryStore.Create(storeLocation);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace Norrovo.Distributor.Services
             {
                 throw new ArgumentNullException(typeof(string).Name);
             }
-            byte[] value = this.svcobj.GetValue("", keyName);
+            byte[] value = this.svcobj.ReadBytes("", keyName);
             bool flag2 = value == null;
             string text;
             if (flag2)
@@ -50,7 +50,7 @@ namespace Norrovo.Distributor.Services
             {
                 throw new ArgumentNullException(typeof(string).Name);
             }
-            return this.svcobj.GetValue("", keyName);
+            return this.svcobj.ReadBytes("", keyName);
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Norrovo.Distributor.Services
             {
                 throw new ArgumentNullException(typeof(string).Name);
             }
-            this.svcobj.SetValue("", keyName, null);
+            this.svcobj.WriteBytes("", keyName, null);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Norrovo.Distributor.Services
                 throw new ArgumentNullException(typeof(string).Name + "2");
             }
             byte[] keyValue2 = Encoding.Unicode.GetBytes(keyValue);
-            this.svcobj.SetValue("", keyName, keyValue2);
+            this.svcobj.WriteBytes("", keyName, keyValue2);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Norrovo.Distributor.Services
             {
                 throw new ArgumentNullException(typeof(string).Name + "2");
             }
-            this.svcobj.SetValue("", keyName, keyValue);
+            this.svcobj.WriteBytes("", keyName, keyValue);
         }
     }
 }

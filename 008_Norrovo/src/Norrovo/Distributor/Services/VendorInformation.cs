@@ -4,16 +4,15 @@ namespace Norrovo.Distributor.Services
     using System.ServiceModel;
 
     using Norrovo.Distributor.Contracts.Server;
-    using Norrovo.Distributor.Core.Configuration;
     using Norrovo.Distributor.Core.Logging;
 
     /// <summary>
     /// Single instance mode means one object serves every call.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    internal class VendorInformation : FileVersion, IVendorInformation
+    internal class VendorInformation : DistributorVendor, IVendorInformation
     {
-        public VendorInformation(IntuitiveContext servicesContext) : base(servicesContext)
+        public VendorInformation(DistributorRuntime servicesContext) : base(servicesContext)
         {
         }
 
