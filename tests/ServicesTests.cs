@@ -50,6 +50,8 @@ namespace Norrovo.Distributor.Tests
         [Theory]
         [InlineData("VendorInformation")]
         [InlineData("SetupSignedSession")]
+        [InlineData("ProductListService")]
+        [InlineData("LicenseDetailsService")]
         public void ServicesOverTheDistributorRuntimeAreRefusedByTheRuntime(string className)
         {
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));

@@ -9,9 +9,9 @@ namespace Norrovo.Distributor.Services
     {
         Products.ProductId ProductId { get; }
 
-        LicenseDetail ytv();
+        LicenseDetail ToLicenseDetail();
 
-        ActivationSummary ytw();
+        ActivationSummary ToSummary();
 
         ActivationResult ytx();
     }

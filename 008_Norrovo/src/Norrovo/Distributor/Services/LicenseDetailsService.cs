@@ -5,13 +5,13 @@ using Norrovo.Distributor.Contracts.Server;
 namespace Norrovo.Distributor.Services
 {
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class LicenseDetailsService : Xe2072_6e3db, ILicenseDetails
+    internal class LicenseDetailsService : ProductService, ILicenseDetails
     {
         /// <summary>
         /// Arguments go to the base constructor unchanged and in the same order.
         /// </summary>
-        public LicenseDetailsService( CA2072_6e3db serviceContext, CB2072_6e3db catalog ) : 
-                base(serviceContext, catalog)
+        public LicenseDetailsService( Products.ProductRegistry catalog, Products.ProductStore licenseStore ) : 
+                base(catalog, licenseStore)
         {
         }
     }

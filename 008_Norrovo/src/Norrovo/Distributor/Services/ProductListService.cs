@@ -7,10 +7,10 @@ namespace Norrovo.Distributor.Services
     /// ConcurrencyMode stays at its default, so calls on this instance are serialized.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class ProductListService : Xe2072_6e3db, IProductList
+    internal class ProductListService : ProductService, IProductList
     {
-        public ProductListService( CA2072_6e3db serviceContext, CB2072_6e3db catalog ) : 
-                base(serviceContext, catalog)
+        public ProductListService( Products.ProductRegistry catalog, Products.ProductStore licenseStore ) : 
+                base(catalog, licenseStore)
         {
         }
     }

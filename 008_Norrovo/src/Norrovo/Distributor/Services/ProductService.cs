@@ -9,11 +9,11 @@ namespace Norrovo.Distributor.Services
 {
 	internal class ProductService
 	{
-		private readonly ProductCatalog products;
+		private readonly ProductRegistry products;
 		
-		private readonly InstalledLicenseStore installedLicenses;
+		private readonly ProductStore installedLicenses;
 		
-		public ProductService(ProductCatalog catalog, InstalledLicenseStore licenseStore)
+		public ProductService(ProductRegistry catalog, ProductStore licenseStore)
 		{
 			installedLicenses = licenseStore;
 			products = catalog;
@@ -21,7 +21,7 @@ namespace Norrovo.Distributor.Services
 		
 		public ProductId[] AllProducts()
 		{
-			return WcfMappings.ProductMappings.MapToContracts(products.All());
+			return WcfMappings.ProductMappings.MapToContracts(products.ListAll());
 		}
 		
 		/// <summary>
@@ -29,7 +29,7 @@ namespace Norrovo.Distributor.Services
 		/// </summary>
 		public ProductId Search(ProductId example)
 		{
-			Norrovo.Distributor.Services.Products.ProductId productId = products.Search(WcfMappings.ProductMappings.MapToProductId(example));
+			Norrovo.Distributor.Services.Products.ProductId productId = products.Get(WcfMappings.ProductMappings.MapToProductId(example));
 			if (productId == null)
 			{
 				return null;
@@ -43,7 +43,7 @@ namespace Norrovo.Distributor.Services
 		/// </summary>
 		public Norrovo.Distributor.Contracts.Server.LicenseDetail[] Installed(ProductId product)
 		{
-			return WcfMappings.LicenseMappings.MapToServerContract(installedLicenses.Installed(WcfMappings.ProductMappings.MapToProductId(product)));
+			return WcfMappings.LicenseMappings.MapToServerContract(installedLicenses.Search(WcfMappings.ProductMappings.MapToProductId(product)));
 		}
 	}
 }

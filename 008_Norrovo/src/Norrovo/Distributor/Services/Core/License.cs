@@ -32,7 +32,7 @@ namespace Norrovo.Distributor.Services.Core.License
         }
 
 
-        LicenseDetail IDistributorLicense.ytv()
+        LicenseDetail IDistributorLicense.ToLicenseDetail()
         {
             return new LicenseDetail(
                 innerLicense.ActivationKey,
@@ -51,7 +51,7 @@ namespace Norrovo.Distributor.Services.Core.License
                 innerLicense.Features);
         }
 
-        ActivationSummary IDistributorLicense.ytw()
+        ActivationSummary IDistributorLicense.ToSummary()
         {
             return new ActivationSummary(innerLicense.ActivationKey, ((IDistributorLicense)this).ProductId);
         }

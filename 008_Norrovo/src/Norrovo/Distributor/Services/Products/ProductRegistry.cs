@@ -34,7 +34,7 @@ namespace Norrovo.Distributor.Services.Products
             // An unknown product becomes an UnknownProductFault for the WCF caller instead of a
             // null.
             if (found == null)
-                throw FaultExceptionHelper.CreateFaultException<Contracts.UnknownProductFault>();
+                throw LicensingActivation.FaultExceptionFactory.Construct<Contracts.UnknownProductFault>();
 
             return found;
         }
