@@ -5,5 +5,5 @@ using Norrovo.Distributor.Services.Products;
 /// </summary>
 internal interface INamedUserRepositoryFactory
 {
-	ct2052_6e3db GetRepository(ProductId productId);
+	Norrovo.Distributor.Services.INamedUserRepository GetRepository(ProductId productId);
 }

@@ -36,15 +36,23 @@ namespace Norrovo.Distributor.Services
                 this, "9defed95b81045a98e7a959b3386fac5", "", new object[] { username }, null, null);
         }
 
+        /// <summary>
+        /// True when the user holds a named seat of this product.
+        /// </summary>
+        bool INamedUserRepository.Exists(string username)
+        {
+            return System.Linq.Enumerable.Any(((INamedUserRepository)this).Load(), user => user.UserName == username);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        NamedUserModel[] INamedUserRepository.AllUsers()
+        NamedUserModel[] INamedUserRepository.Load()
         {
             return (NamedUserModel[])Microsoft.Licensing.SLMRuntime.ExecuteMethod(
                 this, "be2b70ce05284675b43e8c3ce21e9384", "", new object[0], null, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void INamedUserRepository.UpdateUsers(IEnumerable<NamedUserModel> users)
+        void INamedUserRepository.Save(IEnumerable<NamedUserModel> users)
         {
             // The sequence is passed unmaterialized, so a lazy sequence is enumerated only when
             // the runtime reads it.

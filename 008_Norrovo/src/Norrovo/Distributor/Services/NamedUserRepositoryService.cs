@@ -12,13 +12,13 @@ namespace Norrovo.Distributor.Services
 	/// no per-product state outlives a call.
 	/// </summary>
 	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-	internal class NamedUserRepositoryService : INamedUserRepository
+	internal class NamedUserRepositoryService : Norrovo.Distributor.Contracts.Server.INamedUserRepository
 	{
-		private readonly INamedUserStorageProvider storageProvider;
+		private readonly INamedUserRepositoryFactory storageProvider;
 		
 		private readonly NamedUserSettings settings;
 		
-		public NamedUserRepositoryService(INamedUserStorageProvider provider, NamedUserSettings namedUserSettings)
+		public NamedUserRepositoryService(INamedUserRepositoryFactory provider, NamedUserSettings namedUserSettings)
 		{
 			storageProvider = provider;
 			settings = namedUserSettings;
@@ -28,13 +28,13 @@ namespace Norrovo.Distributor.Services
 		{
 			// The contract product id is mapped twice, once for the storage lookup and once for
 			// the store itself. Both must name the same product.
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
-			return NamedUserMapping.ToContracts(a.All());
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetRepository(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
+			return OnNamedUsers.ToContracts(a.All());
 		}
 		
 		void Norrovo.Distributor.Contracts.Server.INamedUserRepository.Assign(ProductId productId, string username, int lockDuration)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetRepository(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			// Store exceptions are turned into typed faults so the client gets a reason code
 			// instead of a generic fault.
 			try
@@ -44,20 +44,20 @@ namespace Norrovo.Distributor.Services
 			catch (System.ArgumentException)
 			{
 				DistributorNamedUserServerFault b = new DistributorNamedUserServerFault();
-				b.ServerFailureReason = NamedUserServerFailureReason.InvalidAssignment;
-				throw FaultFactory.Create<DistributorNamedUserServerFault>(b);
+				b.ServerFailureReason = NamedUserServerFailureReason.DuplicateUsername;
+				throw Core.FaultFactory.Create<DistributorNamedUserServerFault>(b);
 			}
 			catch (System.InvalidOperationException)
 			{
 				DistributorNamedUserServerFault d = new DistributorNamedUserServerFault();
-				d.ServerFailureReason = NamedUserServerFailureReason.UserNotAvailable;
-				throw FaultFactory.Create<DistributorNamedUserServerFault>(d);
+				d.ServerFailureReason = NamedUserServerFailureReason.InsufficientAvailability;
+				throw Core.FaultFactory.Create<DistributorNamedUserServerFault>(d);
 			}
 		}
 		
 		void Norrovo.Distributor.Contracts.Server.INamedUserRepository.Unassign(ProductId productId, string username)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetRepository(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
 			try
 			{
 				a.Unassign(username);
@@ -65,21 +65,21 @@ namespace Norrovo.Distributor.Services
 			catch (System.ArgumentException)
 			{
 				DistributorNamedUserServerFault b = new DistributorNamedUserServerFault();
-				b.ServerFailureReason = NamedUserServerFailureReason.InvalidUserName;
-				throw FaultFactory.Create<DistributorNamedUserServerFault>(b);
+				b.ServerFailureReason = NamedUserServerFailureReason.UnkownUsername;
+				throw Core.FaultFactory.Create<DistributorNamedUserServerFault>(b);
 			}
 			catch (System.InvalidOperationException)
 			{
 				DistributorNamedUserServerFault d = new DistributorNamedUserServerFault();
-				d.ServerFailureReason = NamedUserServerFailureReason.UserNotAssigned;
-				throw FaultFactory.Create<DistributorNamedUserServerFault>(d);
+				d.ServerFailureReason = NamedUserServerFailureReason.Locked;
+				throw Core.FaultFactory.Create<DistributorNamedUserServerFault>(d);
 			}
 		}
 		
 		Norrovo.Distributor.Contracts.NamedUserAvailablePosition[] Norrovo.Distributor.Contracts.Server.INamedUserRepository.Available(ProductId productId)
 		{
-			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetStorage(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
-			return NamedUserMapping.ToAvailablePositions(a.Available());
+			Norrovo.Distributor.Services.NamedUsers.IProductNamedUserStore a = new ProductNamedUserStore(storageProvider.GetRepository(WcfMappings.ProductMappings.MapToProductId(productId)), settings, WcfMappings.ProductMappings.MapToProductId(productId));
+			return OnNamedUsers.ToContracts(a.Available());
 		}
 	}
 }

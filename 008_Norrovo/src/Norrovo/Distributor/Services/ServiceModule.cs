@@ -60,6 +60,8 @@ namespace Norrovo.Distributor.Services {
             Bind<ILicenseRepository>().To<LicenseRepository>();
             Bind<IActivationServerProxy>().To<ActivationServerProxy>();
             Bind<DistributorRuntime>().ToSelf().InSingletonScope();
+            Bind<INamedUserRepositoryFactory>().To<NamedUserRepositoryFactory>();
+            Bind<INamedUserRepository>().To<NamedUserRepository>();
             
             Kernel.Bind(p=>p.FromAssemblyContaining(typeof (ServiceModule)).IncludingNonePublicTypes().SelectAllClasses().WithAttribute<ServiceBehaviorAttribute>().BindWith<ServiceHostBinder>());
             Bind<ServiceHostSource>().ToSelf();

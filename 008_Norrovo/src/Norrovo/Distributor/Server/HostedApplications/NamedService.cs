@@ -27,12 +27,15 @@ namespace Norrovo.Distributor.Server.HostedApplications
     }
 
     /// <summary>
-    /// Starts its services in order and stops them in reverse order.
+    /// Starts its services in order and stops the started ones in reverse order. A service that
+    /// fails to start is logged and the others go on. The host reaches it from another application
+    /// domain for as long as it runs.
     /// </summary>
-    public class CompositeNamedService
+    public class CompositeNamedService : System.MarshalByRefObject
     {
         private readonly LogSink _logSink;
         private readonly NamedService[] _services;
+        private readonly List<NamedService> _started = new List<NamedService>();
 
         public CompositeNamedService(LogSinkFactory logSinkFactory, IEnumerable<NamedService> services)
         {
@@ -40,20 +43,34 @@ namespace Norrovo.Distributor.Server.HostedApplications
             _services = services.ToArray();
         }
 
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         public void Start()
         {
             foreach (var service in _services)
             {
-                service.Start(_logSink);
+                try
+                {
+                    service.Start(_logSink);
+                    _started.Add(service);
+                }
+                catch (System.Exception e)
+                {
+                    _logSink.Swallowing(e, "{0} could not start", service.Name);
+                }
             }
         }
 
         public void Stop()
         {
-            foreach (var service in _services.Reverse())
+            foreach (var service in Enumerable.Reverse(_started))
             {
                 service.Stop(_logSink);
             }
+            _started.Clear();
         }
     }
 }

@@ -27,11 +27,11 @@ namespace Norrovo.Distributor.Services
 	{
 		private readonly INamedUserRepository _base;
 		private readonly ProductId _productId;
-		private readonly IDistributorRuntime _distributor;
+		private readonly NamedUserSettings _settings;
 
-		public ProductNamedUserStore(INamedUserRepository @base, IDistributorRuntime distributor, ProductId productId)
+		public ProductNamedUserStore(INamedUserRepository @base, NamedUserSettings settings, ProductId productId)
 		{
-			_distributor = distributor;
+			_settings = settings;
 			_productId = productId;
 			_base = @base;
 		}
