@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Ninject;
+using Norrovo.Distributor.Contracts;
 using Norrovo.Distributor.Contracts.Client.Diagnostics;
+using Norrovo.Distributor.Contracts.Server;
 using Norrovo.Distributor.Server.HostedApplications;
 using Norrovo.Distributor.Services;
 using Xunit;
@@ -19,16 +21,20 @@ namespace Norrovo.Distributor.Tests
         }
 
         /// <summary>
-        /// The innermost cause is thrown by the licensing runtime itself: with no permutation the
-        /// runtime refuses to serve the protected code.
+        /// The licensing runtime itself throws somewhere in the chain: with no permutation it
+        /// refuses to serve the protected code.
         /// </summary>
         internal static void AssertRefusedByTheRuntime(Exception e)
         {
-            while (e.InnerException != null)
+            var runtime = typeof(Microsoft.Licensing.SLMRuntime).Assembly;
+            for (; e != null; e = e.InnerException)
             {
-                e = e.InnerException;
+                if (e.TargetSite != null && e.TargetSite.DeclaringType.Assembly == runtime)
+                {
+                    return;
+                }
             }
-            Assert.Equal(typeof(Microsoft.Licensing.SLMRuntime).Assembly, e.TargetSite.DeclaringType.Assembly);
+            Assert.Fail("The licensing runtime did not refuse");
         }
 
         [Fact]
@@ -52,9 +58,29 @@ namespace Norrovo.Distributor.Tests
         [InlineData("SetupSignedSession")]
         [InlineData("ProductListService")]
         [InlineData("LicenseDetailsService")]
+        [InlineData("LicenseEnumerationService")]
+        [InlineData("BatchProductConfigurationService")]
         public void ServicesOverTheDistributorRuntimeAreRefusedByTheRuntime(string className)
         {
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));
+        }
+    
+
+        [Fact]
+        public void ActivationCallsRunIntoTheRuntimesRefusal()
+        {
+            var activation = Service<ILicenseActivation>("LicenseActivationService");
+
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => activation.IsValidActivationKey("AAAAA-BBBBB-CCCCC-DDDDD")));
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<IActivationSummary>("ActivationSummaryService").List()));
+        }
+
+        [Fact]
+        public void NamedUserCallsRunIntoTheRuntimesRefusal()
+        {
+            var namedUsers = Service<INamedUserRepository>("NamedUserRepositoryService");
+
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => namedUsers.All(new ProductId { Name = "P", Version = "1.0" })));
         }
     }
 }

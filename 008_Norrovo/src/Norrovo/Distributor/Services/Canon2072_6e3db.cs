@@ -19,7 +19,7 @@ namespace Norrovo.Distributor.Services
 	/// Invariant - As an instance of this will be accessed concurrently by multiple 
 	/// threads, all data retrieval/updates must be guarded by construction of a critical section.
 	/// </summary>
-	internal class DistributorRuntime : IDistributorRuntime
+	internal class DistributorRuntime : IDistributorRuntime, ILicenseBlobSource
 	{
 		/// <summary>
 		/// Runs once per AppDomain before first use, so every instance sees the machine-only store
@@ -206,6 +206,11 @@ namespace Norrovo.Distributor.Services
 		{
 			return (IEnumerable<byte[]>)Microsoft.Licensing.SLMRuntime.ExecuteMethod(
 				this, "3d4b7e65367e4b97ab4561b14dac1d9d", "", new object[] { productId }, null, null);
+		}
+
+		IEnumerable<byte[]> ILicenseBlobSource.FetchLicenses(ProductId productId)
+		{
+			return GetDistributorLicenses(productId);
 		}
 
 		private InternalVendorProductVersion CreateVendorProductVersion(ProductId productId)

@@ -7,10 +7,10 @@ namespace Norrovo.Distributor.Services
     /// One instance serves every call, so its state outlives each request.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class LicenseActivationService : Xl2072_6e3db, ILicenseActivation
+    internal class LicenseActivationService : ActivationService, ILicenseActivation
     {
-        public LicenseActivationService( zh2072_6e3db store, Jx2072_6e3db handler ) : 
-                base(store, handler)
+        public LicenseActivationService( LicenseRepository store, ActivationClient handler ) : 
+                base(handler, store)
         {
         }
     }

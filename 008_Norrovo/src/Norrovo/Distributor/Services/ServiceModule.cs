@@ -60,6 +60,7 @@ namespace Norrovo.Distributor.Services {
             Bind<ILicenseRepository>().To<LicenseRepository>();
             Bind<IActivationServerProxy>().To<ActivationServerProxy>();
             Bind<DistributorRuntime>().ToSelf().InSingletonScope();
+            Bind<ILicenseBlobSource>().ToMethod(c => c.Kernel.Get<DistributorRuntime>());
             Bind<INamedUserRepositoryFactory>().To<NamedUserRepositoryFactory>();
             Bind<INamedUserRepository>().To<NamedUserRepository>();
             

@@ -18,12 +18,4 @@ namespace Norrovo.Distributor.Services.Products
     internal class ProductProvider : IProductProvider
     {
     }
-
-    internal interface ILicenseRepository
-    {
-    }
-
-    internal class LicenseRepository : ILicenseRepository
-    {
-    }
 }
