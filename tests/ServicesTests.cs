@@ -76,9 +76,17 @@ namespace Norrovo.Distributor.Tests
         }
 
         [Fact]
+        public void PoolStatusRunsIntoTheRuntimesRefusal()
+        {
+            var pools = Service<IPoolStatus>("PoolStatusService");
+
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => pools.Summary(new ProductId { Name = "P", Version = "1.0" })));
+        }
+
+        [Fact]
         public void NamedUserCallsRunIntoTheRuntimesRefusal()
         {
-            var namedUsers = Service<INamedUserRepository>("NamedUserRepositoryService");
+            var namedUsers = Service<Contracts.Server.INamedUserRepository>("NamedUserRepositoryService");
 
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => namedUsers.All(new ProductId { Name = "P", Version = "1.0" })));
         }

@@ -12,16 +12,16 @@ namespace Norrovo.Distributor.Services
 	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
 	internal class PoolStatusService : Norrovo.Distributor.Contracts.Server.IPoolStatus
 	{
-		private readonly PoolStatusProvider poolStatus;
+		private readonly Products.PoolStore poolStatus;
 		
-		public PoolStatusService(PoolStatusProvider provider)
+		public PoolStatusService(Products.PoolStore provider)
 		{
 			poolStatus = provider;
 		}
 		
 		public Norrovo.Distributor.Contracts.Server.PoolContent Summary(Norrovo.Distributor.Contracts.ProductId productId)
 		{
-			return PoolContentMapping.ToContract(poolStatus.GetContent(WcfMappings.ProductMappings.MapToProductId(productId)));
+			return WcfMappings.PoolMappings.MapToServerContract(poolStatus.GetPool(WcfMappings.ProductMappings.MapToProductId(productId)));
 		}
 	}
 }

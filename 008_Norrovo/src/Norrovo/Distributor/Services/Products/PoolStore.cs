@@ -3,6 +3,7 @@ namespace Norrovo.Distributor.Services.Products
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.CompilerServices;
+    using Core;
     using Core.License;
     using Data;
     using Microsoft.Licensing;
@@ -89,10 +90,10 @@ namespace Norrovo.Distributor.Services.Products
                 if (tupleA == null || tupleB == null)
                     return false;
 
-                return this.one.Equals(tupleA.Item1, tupleB.Item1)
-                    && this.two.Equals(tupleA.Item2, tupleB.Item2)
-                    && this.three.Equals(tupleA.Item3, tupleB.Item3)
-                    && this.four.Equals(tupleA.Item4, tupleB.Item4);
+                return this.one.Equals(tupleA.First, tupleB.First)
+                    && this.two.Equals(tupleA.Second, tupleB.Second)
+                    && this.three.Equals(tupleA.Third, tupleB.Third)
+                    && this.four.Equals(tupleA.Fourth, tupleB.Fourth);
             }
 
             public int GetHashCode(Quadruple<T, U, V, W> obj)
@@ -100,10 +101,10 @@ namespace Norrovo.Distributor.Services.Products
                 // Multiply-and-add with 17 and 23 makes slot order count; integer overflow wraps,
                 // since the default context is unchecked.
                 int hash = 17;
-                hash = hash * 23 + this.one.GetHashCode(obj.Item1);
-                hash = hash * 23 + this.two.GetHashCode(obj.Item2);
-                hash = hash * 23 + this.three.GetHashCode(obj.Item3);
-                hash = hash * 23 + this.four.GetHashCode(obj.Item4);
+                hash = hash * 23 + this.one.GetHashCode(obj.First);
+                hash = hash * 23 + this.two.GetHashCode(obj.Second);
+                hash = hash * 23 + this.three.GetHashCode(obj.Third);
+                hash = hash * 23 + this.four.GetHashCode(obj.Fourth);
                 return hash;
             }
         }

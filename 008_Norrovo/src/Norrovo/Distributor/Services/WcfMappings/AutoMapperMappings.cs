@@ -19,6 +19,7 @@ namespace Norrovo.Distributor.Services.WcfMappings
 		public static void Register()
 		{
 		    ProductMappings.CreateMappings();
+            PoolMappings.CreateMappings();
             LicenseMappings.CreateMappings();
             OnLeaseReports.CreateMaps();
             OnNamedUsers.CreateMaps();

@@ -10,8 +10,8 @@ namespace Norrovo.Distributor.Services.WcfMappings
         {
             // Both directions of PoolId are registered because pool ids arrive from and return to
             // callers.
-            Mapper.CreateMap<PoolId, Contracts.Server.PoolId>();
-            Mapper.CreateMap<Contracts.Server.PoolId, PoolId>();
+            Mapper.CreateMap<PoolId, Services.PoolId>();
+            Mapper.CreateMap<Services.PoolId, PoolId>();
             Mapper.CreateMap<Products.PoolStore.PoolContent, PoolContent>();
             Mapper.CreateMap<Products.PoolStore.LimitedProductLicenseResource, Contracts.Server.LimitedProductLicenseResource>();
             Mapper.CreateMap<Products.PoolStore.UnlimitedProductLicenseResource, Contracts.Server.UnlimitedProductLicenseResource>();
@@ -26,14 +26,14 @@ namespace Norrovo.Distributor.Services.WcfMappings
             Mapper.CreateMap<Core.Pool.PoolAvailability, Contracts.Client.Allocation.Checkout.PoolAvailability>();
         }
 
-        internal static Contracts.Server.PoolId MapToServerContract(this PoolId poolId)
+        internal static Services.PoolId MapToServerContract(this PoolId poolId)
         {
-            return Mapper.Map<PoolId, Contracts.Server.PoolId>(poolId);
+            return Mapper.Map<PoolId, Services.PoolId>(poolId);
         }
 
-        internal static PoolId MapToPoolIdContract(this Contracts.Server.PoolId poolId)
+        internal static PoolId MapToPoolIdContract(this Services.PoolId poolId)
         {
-            return Mapper.Map<Contracts.Server.PoolId, PoolId>(poolId);
+            return Mapper.Map<Services.PoolId, PoolId>(poolId);
         }
 
         internal static PoolContent MapToServerContract(this Products.PoolStore.PoolContent resources)
