@@ -60,6 +60,8 @@ namespace Norrovo.Distributor.Tests
         [InlineData("LicenseDetailsService")]
         [InlineData("LicenseEnumerationService")]
         [InlineData("BatchProductConfigurationService")]
+        [InlineData("ServiceHealthService")]
+        [InlineData("ServiceInformationService")]
         public void ServicesOverTheDistributorRuntimeAreRefusedByTheRuntime(string className)
         {
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));
@@ -81,6 +83,14 @@ namespace Norrovo.Distributor.Tests
             var pools = Service<IPoolStatus>("PoolStatusService");
 
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => pools.Summary(new ProductId { Name = "P", Version = "1.0" })));
+        }
+
+        [Fact]
+        public void UsageSummaryRunsIntoTheRuntimesRefusal()
+        {
+            var usage = Service<IUsageSummary>("Allocation.Cx2072_6e3db");
+
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => usage.Summarize(new ProductId { Name = "P", Version = "1.0" })));
         }
 
         [Fact]

@@ -9,15 +9,15 @@ namespace Norrovo.Distributor.Services
 	/// </summary>
 	internal class HealthCheck
 	{
-		private readonly ProductCatalog products;
+		private readonly ProductRegistry products;
 		
 		private readonly ProductDefinitionStore definitions;
 		
-		private readonly INamedUserStorageProvider storageProvider;
+		private readonly INamedUserRepositoryFactory storageProvider;
 		
-		private readonly NamedUserSettings namedUserSettings;
+		private readonly NamedUsers.NamedUserSettings namedUserSettings;
 		
-		protected HealthCheck(ProductCatalog catalog, ProductDefinitionStore definitionStore, INamedUserStorageProvider provider, NamedUserSettings settings)
+		protected HealthCheck(ProductRegistry catalog, ProductDefinitionStore definitionStore, INamedUserRepositoryFactory provider, NamedUsers.NamedUserSettings settings)
 		{
 			namedUserSettings = settings;
 			storageProvider = provider;

@@ -11,13 +11,13 @@ namespace Norrovo.Distributor.Services
 
 	class ReportVisitor
 	{
-		private readonly KnownProductSets _productSets;
+		private readonly PoolStore _productSets;
 
 		private readonly LeaseReports _leaseReports;
 
         private readonly UsageSummaryReport _usageSummaryReport;
 
-		public ReportVisitor(KnownProductSets productSets, LeaseReports leaseReports, UsageSummaryReport usageSummaryReport)
+		public ReportVisitor(PoolStore productSets, LeaseReports leaseReports, UsageSummaryReport usageSummaryReport)
 		{
 			_productSets = productSets;
 			_leaseReports = leaseReports;
@@ -26,7 +26,7 @@ namespace Norrovo.Distributor.Services
 
 		public UsageSummary Summarize(Contracts.ProductId id)
 		{
-			return Summarize(id.Translate());
+			return Summarize(WcfMappings.ProductMappings.MapToProductId(id));
 		}
 
 		private OpenUsageQuery QueryFor(ProductId productId)
@@ -46,18 +46,18 @@ namespace Norrovo.Distributor.Services
 				return null;
 			}
 
-			var ctx = _productSets.ContextFor(productId);
+			var ctx = _productSets.GetPool(productId);
 
 			var resources = ctx.Resources;
 			// Sums the counted resource amounts. Any unlimited resource makes the total null, and
 			// once null it stays null. For example, counted 5 and 3 give 8, while 5 plus an
 			// unlimited resource gives null.
 			var packCount = resources.Aggregate((int?)0, (current, resource) =>
-				!current.HasValue || resource is KnownProductSets.UnlimitedResource
+				!current.HasValue || resource is PoolStore.UnlimitedProductLicenseResource
 					? (int?)null
-					: current.Value + ((KnownProductSets.CountedResource)resource).Amount.Count);
+					: current.Value + ((PoolStore.LimitedProductLicenseResource)resource).Amount.Count);
 			var summary = new UsageSummary();
-			summary.Content = ctx.ToContent();
+			summary.Content = WcfMappings.PoolMappings.MapToServerContract(ctx);
 
 			var leased = openUsages.ToOpenLeasedUsages();
 			// Available packs are the total minus the number of distinct lessee display names, so

@@ -8,9 +8,9 @@ namespace Norrovo.Distributor.Services
     /// With no parameterless constructor, the host needs a built instance or an instance provider.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class ServiceHealthService : Xp2072_6e3db, IServiceHealth, CU2072_6e3db
+    internal class ServiceHealthService : HealthCheck, IServiceHealth, IClientEndpoint
     {
-        public ServiceHealthService( CA2072_6e3db serviceContext, Rr2072_6e3db monitor, Rv2072_6e3db reporter, cW2072_6e3db settings ) : 
+        public ServiceHealthService( Products.ProductRegistry serviceContext, Products.ProductDefinitionStore monitor, INamedUserRepositoryFactory reporter, NamedUsers.NamedUserSettings settings ) : 
                 base(serviceContext, monitor, reporter, settings)
         {
         }

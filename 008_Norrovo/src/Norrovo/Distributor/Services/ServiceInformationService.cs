@@ -7,9 +7,9 @@ namespace Norrovo.Distributor.Services
     /// This type has no parameterless constructor, so the host must be given a ready-made instance.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class ServiceInformationService : Xv2072_6e3db, IServiceInformation, CU2072_6e3db
+    internal class ServiceInformationService : Visitor, IServiceInformation, IClientEndpoint
     {
-        public ServiceInformationService( CA2072_6e3db serviceContext, Cp2072_6e3db informationProvider ) : 
+        public ServiceInformationService( Products.ProductRegistry serviceContext, Products.PoolStore informationProvider ) : 
                 base(serviceContext, informationProvider)
         {
         }

@@ -4,14 +4,13 @@ namespace Norrovo.Distributor.Services
 	using System.Linq;
 
 	using Norrovo.Distributor.Contracts;
-    using Norrovo.Distributor.TreeWalker;
 
 	internal class Visitor
 	{
-		private readonly KnownProductBags _productBags;
-		private readonly KnownProductSets _productSets;
+		private readonly Products.ProductRegistry _productBags;
+		private readonly Products.PoolStore _productSets;
 
-		public Visitor(KnownProductBags bags, KnownProductSets sets)
+		public Visitor(Products.ProductRegistry bags, Products.PoolStore sets)
 		{
 			_productBags = bags;
 			_productSets = sets;
@@ -23,12 +22,12 @@ namespace Norrovo.Distributor.Services
 		/// </summary>
 		public IDictionary<ProductId, string[][]> PoolFeatures()
 		{
-			return _productBags.All
+			return WcfMappings.ProductMappings.MapToContracts(_productBags.ListAll())
 				.ToDictionary(kvp => kvp, FeaturesOf);
 		}
 
 		private string[][] FeatureSets(ProductId productId) {
-			return _productSets[productId].Select(n => n.Names.ToArray()).ToArray();
+			return _productSets.GetResources(WcfMappings.ProductMappings.MapToProductId(productId)).Select(n => n.Names.ToArray()).ToArray();
 		}
 
         private string[][] FeaturesOf(ProductId productId) {

@@ -11,7 +11,11 @@ namespace Norrovo.Distributor.Services.Products.Data
     {
     }
 
+    /// <summary>
+    /// One set of features that share a resource in a product's pool.
+    /// </summary>
     internal class ProductResource
     {
+        public System.Collections.Generic.IEnumerable<string> Names { get; set; }
     }
 }
