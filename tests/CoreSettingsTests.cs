@@ -6,29 +6,29 @@ using Xunit;
 
 namespace Norrovo.Distributor.Tests
 {
-    public class CoreSettingsTests
+    internal class DictionarySettingsReader : SettingsReader
     {
-        private class DictionarySettingsReader : SettingsReader
+        private readonly Dictionary<string, string> _values;
+
+        public DictionarySettingsReader(Dictionary<string, string> values)
         {
-            private readonly Dictionary<string, string> _values;
-
-            public DictionarySettingsReader(Dictionary<string, string> values)
-            {
-                _values = values;
-            }
-
-            public override string TryReadSetting(string name)
-            {
-                string value;
-                return _values.TryGetValue(name, out value) ? value : null;
-            }
-
-            public override string FormatExplanationMessage(string baseMessage)
-            {
-                return baseMessage + " (test settings)";
-            }
+            _values = values;
         }
 
+        public override string TryReadSetting(string name)
+        {
+            string value;
+            return _values.TryGetValue(name, out value) ? value : null;
+        }
+
+        public override string FormatExplanationMessage(string baseMessage)
+        {
+            return baseMessage + " (test settings)";
+        }
+    }
+
+    public class CoreSettingsTests
+    {
         private static AddressForInterfaceResolver ResolverOver(Dictionary<string, string> values)
         {
             return new SettingsReaderAddressForInterfaceResolver(new DictionarySettingsReader(values));

@@ -9,7 +9,7 @@ namespace Norrovo.Distributor.Services
 	/// Server activation and license installation over an ActivationClient and a LicenseRepository.
 	/// Every public member runs in SLMRuntime.ExecuteMethod with this instance as target.
 	/// </summary>
-	internal class ActivationService
+	internal class ActivationService : IProductActivator
 	{
 		private readonly ActivationClient activationClient;
 		

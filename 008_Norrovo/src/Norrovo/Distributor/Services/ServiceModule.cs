@@ -63,6 +63,11 @@ namespace Norrovo.Distributor.Services {
             Bind<ILicenseBlobSource>().ToMethod(c => c.Kernel.Get<DistributorRuntime>());
             Bind<INamedUserRepositoryFactory>().To<NamedUserRepositoryFactory>();
             Bind<INamedUserRepository>().To<NamedUserRepository>();
+            Bind<IProductStore>().To<Products.Data.LicenseStore>();
+            Bind<IProductLicenseStore>().To<Products.Data.LicenseStore>();
+            Bind<IProductActivator>().To<ActivationService>();
+            Bind<IProxySettingsProvider>().To<ProxySettingsProvider>();
+            Bind<NamedService>().To<LicenseRenewalService>();
             
             Kernel.Bind(p=>p.FromAssemblyContaining(typeof (ServiceModule)).IncludingNonePublicTypes().SelectAllClasses().WithAttribute<ServiceBehaviorAttribute>().BindWith<ServiceHostBinder>());
             Bind<ServiceHostSource>().ToSelf();

@@ -6,7 +6,7 @@ namespace Norrovo.Distributor.Services.Products.Data
     /// <summary>
     /// The products and licenses that the distributor runtime holds.
     /// </summary>
-    internal class LicenseStore
+    internal class LicenseStore : IProductStore, IProductLicenseStore
     {
         private readonly DistributorRuntime distributor;
 
@@ -23,6 +23,11 @@ namespace Norrovo.Distributor.Services.Products.Data
         public ProductId Get(Predicate<ProductId> match)
         {
             return this.distributor.ProductIdSingleOrDefault(match);
+        }
+
+        public IEnumerable<IDistributorLicense> FindLicenses()
+        {
+            return this.distributor.UpgradableLicenses();
         }
 
         public IEnumerable<IDistributorLicense> Search(ProductId productId)
