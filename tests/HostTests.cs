@@ -11,12 +11,13 @@ using Xunit;
 
 namespace Norrovo.Distributor.Tests
 {
+    [Collection("Host")]
     public class HostTests
     {
         private static T Client<T>(string name)
         {
             var binding = new WSHttpBinding(SecurityMode.None) { MaxReceivedMessageSize = 4194304 };
-            return new ChannelFactory<T>(binding, new EndpointAddress("http://localhost:8741/Norrovo.Distributor.Services/" + name)).CreateChannel();
+            return new ChannelFactory<T>(binding, new EndpointAddress("http://localhost:8731/Norrovo.Distributor.Services/" + name)).CreateChannel();
         }
 
         private static void Run(ServiceBase host, string method)

@@ -88,7 +88,7 @@ namespace Norrovo.Distributor.Web
           {
             if (Instance.ServicesDiagnostics.IsServiceContactableNow() == false)
             {
-              Response.Redirect("~/content/servicenotrunning.htm", true);
+              Response.Redirect("~/content/servicenotrunning.htm", false);
               return;
             }
           }

@@ -70,16 +70,16 @@ namespace Norrovo.Distributor.Web.Controllers
 
                 switch (result.Outcome)
                 {
-                    case ActivatedLicenseState.ActivationSucceeded:
+                    case ActivatedLicenseState.Ok:
                         this.ResponseMessageSuccess(string.Format(ActivationResources.SuccessMessage, addActivation.ActivationKey));
                         break;
-                    case ActivatedLicenseState.HasForeignVendor:
+                    case ActivatedLicenseState.ForeignVendor:
                         this.ResponseMessageError(string.Format(ActivationResources.LicenseState_ForeignVendorMessage, addActivation.ActivationKey));
                         break;
                     case ActivatedLicenseState.NotDistributor:
                         this.ResponseMessageError(string.Format(ActivationResources.LicenseState_NotDistributorLicense, addActivation.ActivationKey));
                         break;
-                    case ActivatedLicenseState.AnyNotValid:
+                    case ActivatedLicenseState.Indeterminate:
                         this.ResponseMessageError(string.Format(ActivationResources.LicenseState_AnyNotValid, addActivation.ActivationKey));
                         break;
                     default: throw new ArgumentOutOfRangeException("LicenseState", result.Outcome, "unhandled");
@@ -91,7 +91,7 @@ namespace Norrovo.Distributor.Web.Controllers
             {
                 switch (fault.Detail.ServerFailureReason)
                 {
-                    case ActivationServerFailureReason.ActivationsExceeded:
+                    case ActivationServerFailureReason.MaxActivationsExceeded:
                         this.ResponseMessageError(ActivationResources.ActivationServerResponse_MaxActivationsExceeded);
                         break;
 
@@ -111,7 +111,7 @@ namespace Norrovo.Distributor.Web.Controllers
                         this.ResponseMessageError(ActivationResources.ActivationServerResponse_TagsChanged);
                         break;
 
-                    case ActivationServerFailureReason.ClientVersionInvalid:
+                    case ActivationServerFailureReason.InvalidVersion:
                         this.ResponseMessageError(ActivationResources.ActivationServerResponse_InvalidVersion);
                         break;
 
@@ -119,7 +119,7 @@ namespace Norrovo.Distributor.Web.Controllers
                         this.ResponseMessageError(ActivationResources.ActivationServerResponse_CommunicationError);
                         break;
 
-                    case ActivationServerFailureReason.Unknown:
+                    case ActivationServerFailureReason.Unclassified:
                         throw;
 
                     default:
@@ -216,16 +216,16 @@ namespace Norrovo.Distributor.Web.Controllers
 
                     switch (result.Outcome)
                     {
-                        case ActivatedLicenseState.ActivationSucceeded:
+                        case ActivatedLicenseState.Ok:
                             this.ResponseMessageSuccess(ActivationResources.InstallSuccessMessage);
                             break;
-                        case ActivatedLicenseState.HasForeignVendor:
+                        case ActivatedLicenseState.ForeignVendor:
                             this.ResponseMessageError(ActivationResources.InstallLicenseState_ForeignVendorMessage);
                             break;
                         case ActivatedLicenseState.NotDistributor:
                             this.ResponseMessageError(ActivationResources.InstallLicenseState_NotDistributorLicense);
                             break;
-                        case ActivatedLicenseState.AnyNotValid:
+                        case ActivatedLicenseState.Indeterminate:
                             this.ResponseMessageError(ActivationResources.InstallLicenseState_AnyNotValid);
                             break;
                         default: throw new ArgumentOutOfRangeException("LicenseState", result.Outcome, "unhandled");

@@ -46,7 +46,7 @@ namespace Norrovo.Distributor.Web.Controllers
                 {
                     Response.StatusCode = 400;
 
-                    if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.UsernameInUse)
+                    if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.DuplicateUsername)
                     {
                         return new JsonResult()
                         {
@@ -56,7 +56,7 @@ namespace Norrovo.Distributor.Web.Controllers
                         };
                     }
 
-                    if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.AssignFail)
+                    if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.InsufficientAvailability)
                     {
                         return
                             new JsonResult()
@@ -157,13 +157,13 @@ namespace Norrovo.Distributor.Web.Controllers
                 Response.StatusCode = 400;
                 string response = string.Empty;
 
-                if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.UserLocked)
+                if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.Locked)
                 {
                     response = "The user " + username + " cannot be unassigned as they are still locked.";
                 }
 
 
-                if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.UsernameNotFound)
+                if (ex.Detail.ServerFailureReason == NamedUserServerFailureReason.UnkownUsername)
                 {
                     response = "The user " + username + " cannot be unassigned as there is no record matching that username.";
                 }

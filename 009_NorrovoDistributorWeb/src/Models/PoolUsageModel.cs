@@ -86,7 +86,7 @@ namespace Norrovo.Distributor.Web.Models {
 			public string TotalLimitedResourcesDisplayString {
 				get {
 					if (!HasLimitedResources)
-						return Usage.PoolUsageTable.Unlimited;
+						return PoolUsageTable.Unlimited;
 
 					return TotalLimitedResources.ToString();
 				}

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Norrovo.Distributor.Web.MvcApplication" Language="C#" %>
