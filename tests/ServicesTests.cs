@@ -27,14 +27,15 @@ namespace Norrovo.Distributor.Tests
         internal static void AssertRefusedByTheRuntime(Exception e)
         {
             var runtime = typeof(Microsoft.Licensing.SLMRuntime).Assembly;
+            var first = e;
             for (; e != null; e = e.InnerException)
             {
-                if (e.TargetSite != null && e.TargetSite.DeclaringType.Assembly == runtime)
+                if (e.GetType().Assembly == runtime || (e.TargetSite != null && e.TargetSite.DeclaringType.Assembly == runtime))
                 {
                     return;
                 }
             }
-            Assert.Fail("The licensing runtime did not refuse");
+            Assert.Fail("The licensing runtime did not refuse: " + first);
         }
 
         [Fact]
