@@ -24,5 +24,29 @@ namespace Norrovo.Distributor.Tests
                 Assert.Equal(DialogResult.Cancel, form.Close.DialogResult);
             }
         }
+
+        [Fact]
+        public void LicenseHeaderReadsWhatTheRuntimesWriterWrote()
+        {
+            using (var writer = new BinaryObjectWriter())
+            {
+                writer.BeginBlob();
+                writer.WriteValue("id-1");
+                writer.WriteValue("Pro");
+                writer.WriteValue("2.1");
+                writer.WriteValue(7);
+                writer.WriteByteArray(new byte[] { 1, 2 });
+                writer.WriteByteArray(new byte[] { 3 });
+                writer.WriteValue("Pro licenses");
+                writer.EndBlob();
+
+                var header = new LicenseHeader();
+                header.DeserializeFromBytes(writer.GetWrittenBytes());
+
+                Assert.Equal(new object[] { "id-1", "Pro", "2.1", 7, "Pro licenses" }, new object[] { header.Id, header.Name, header.Version, header.Revision, header.Description });
+                Assert.Equal(new byte[] { 1, 2 }, header.PublicKey);
+                Assert.Equal(new byte[] { 3 }, header.Signature);
+            }
+        }
     }
 }

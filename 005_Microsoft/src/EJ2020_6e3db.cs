@@ -50,7 +50,7 @@ internal class EJ2020_6e3db
     /// </summary>
     private static Lt2020_6e3db LoadModule(byte[] data, LL2020_6e3db settings)
     {
-        using (EG2020_6e3db reader = new EG2020_6e3db(data))
+        using (BinaryObjectReader reader = new BinaryObjectReader(data))
             return new Lt2020_6e3db(reader, settings);
     }
 

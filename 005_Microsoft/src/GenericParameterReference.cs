@@ -39,10 +39,10 @@ internal class GenericParameterReference : TypeReference {
     /// The base body is still read to consume its fields from the stream, but its result is
     /// discarded.
     /// </summary>
-    protected override TypeReference ReadBody(EG2020_6e3db reader) {
+    protected override TypeReference ReadBody(BinaryObjectReader reader) {
         base.ReadBody(reader);
-        Li2020_6e3db kind = (Li2020_6e3db)reader.sax();
-        int parameterPosition = reader.sax();
+        Li2020_6e3db kind = (Li2020_6e3db)reader.ReadInt32();
+        int parameterPosition = reader.ReadInt32();
         return new GenericParameterReference(kind, parameterPosition);
     }
     public override string ToString() {

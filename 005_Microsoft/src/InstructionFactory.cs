@@ -4,8 +4,8 @@
 /// </summary>
 internal abstract class InstructionFactory {
     public abstract Lz2020_6e3db CreateInstruction(Ff2020_6e3db opCode);
-    public abstract Ff2020_6e3db ReadOpCode(EG2020_6e3db reader);
-    public abstract void WriteOpCode(Ee2020_6e3db writer, Ff2020_6e3db opCode);
+    public abstract Ff2020_6e3db ReadOpCode(BinaryObjectReader reader);
+    public abstract void WriteOpCode(BinaryObjectWriter writer, Ff2020_6e3db opCode);
     protected InstructionFactory() {
     }
 }

@@ -3,9 +3,9 @@
 /// instruction that then reads its own operands.
 /// </summary>
 internal abstract class InstructionStream {
-    protected EG2020_6e3db reader;
+    protected BinaryObjectReader reader;
     protected InstructionFactory factory;
-    internal InstructionStream(InstructionFactory instructionFactory, EG2020_6e3db source) {
+    internal InstructionStream(InstructionFactory instructionFactory, BinaryObjectReader source) {
         // Both collaborators are required; a null for either fails at construction rather than on
         // the first read.
         if (source == null || instructionFactory == null) {

@@ -1,7 +1,7 @@
 /// <summary>
 /// Signed licence header; the reader's begin and end calls bracket the fields.
 /// </summary>
-internal sealed class LicenseHeader : Eh2020_6e3db {
+internal sealed class LicenseHeader : VersionedSerializable {
     private string id;
     private string name;
     private string version;
@@ -54,16 +54,16 @@ internal sealed class LicenseHeader : Eh2020_6e3db {
     /// Fields must be read in this order: id, name, version, revision, public key, signature,
     /// description.
     /// </summary>
-    public override void ybt(EG2020_6e3db reader) {
-        reader.sam();
-        id = reader.sav();
-        name = reader.sav();
-        version = reader.sav();
-        revision = reader.sax();
-        publicKey = reader.sap();
-        signature = reader.sap();
-        description = reader.sav();
-        reader.sao();
+    public override void Handle(BinaryObjectReader reader) {
+        reader.ReadBlob();
+        id = reader.ReadString();
+        name = reader.ReadString();
+        version = reader.ReadString();
+        revision = reader.ReadInt32();
+        publicKey = reader.ReadByteArray();
+        signature = reader.ReadByteArray();
+        description = reader.ReadString();
+        reader.EndBlob();
     }
     public LicenseHeader() {
     }

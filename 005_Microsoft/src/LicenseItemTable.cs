@@ -1,4 +1,4 @@
-internal class LicenseItemTable : Eh2020_6e3db {
+internal class LicenseItemTable : VersionedSerializable {
     private Uf2020_6e3db[] entries;
     /// <summary>
     /// An out-of-range index throws IndexOutOfRangeException; an empty slot throws an engine error.
@@ -13,8 +13,8 @@ internal class LicenseItemTable : Eh2020_6e3db {
     /// <summary>
     /// Replaces the entire table on each read.
     /// </summary>
-    public override void ybt(EG2020_6e3db reader) {
-        entries = Ez2020_6e3db.rdz<Uf2020_6e3db>(reader);
+    public override void Handle(BinaryObjectReader reader) {
+        entries = ReadHelpers.ReadArray<Uf2020_6e3db>(reader);
     }
     public LicenseItemTable() {
     }

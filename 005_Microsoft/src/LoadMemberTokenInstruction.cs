@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Pushes a resolved field, constructor or method, looked up by token, onto the evaluation stack.
 /// </summary>
@@ -8,9 +9,9 @@ internal sealed class LoadMemberTokenInstruction : TokenInstruction {
     internal LoadMemberTokenInstruction(FP2020_6e3db kind, int token) : base(kind) {
         memberToken = token;
     }
-    public override void ymb(EG2020_6e3db reader) {
+    public override void ymb(BinaryObjectReader reader) {
         base.ymb(reader);
-        memberToken = reader.sax();
+        memberToken = reader.ReadInt32();
     }
     internal override void yma(tw2020_6e3db context) {
         // Any failure, whether resolving the token or a member of another kind, is reported as a

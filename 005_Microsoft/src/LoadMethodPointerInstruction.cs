@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Pops one stack value and pushes the member resolved from the token in its place.
 /// </summary>
@@ -16,9 +17,9 @@ internal sealed class LoadMethodPointerInstruction : Lz2020_6e3db {
             return memberToken;
         }
     }
-    public override void ymb(EG2020_6e3db reader) {
+    public override void ymb(BinaryObjectReader reader) {
         base.ymb(reader);
-        memberToken = reader.sax();
+        memberToken = reader.ReadInt32();
     }
     internal override void yma(tw2020_6e3db context) {
         try {

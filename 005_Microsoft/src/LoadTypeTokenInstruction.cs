@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Pushes the runtime type handle of the type resolved from a token.
 /// </summary>
@@ -11,9 +12,9 @@ internal sealed class LoadTypeTokenInstruction : TokenInstruction {
     internal LoadTypeTokenInstruction(int token) {
         typeToken = token;
     }
-    public override void ymb(EG2020_6e3db reader) {
+    public override void ymb(BinaryObjectReader reader) {
         base.ymb(reader);
-        typeToken = reader.sax();
+        typeToken = reader.ReadInt32();
     }
     internal override void yma(tw2020_6e3db context) {
         System.Type type = context.crf.pbw(typeToken);

@@ -33,10 +33,10 @@ internal class MemberReference {
     /// <summary>
     /// Stream order is declaring type, then name, then flags as an int.
     /// </summary>
-    public static MemberReference Read(EG2020_6e3db reader) {
+    public static MemberReference Read(BinaryObjectReader reader) {
         TypeReference type = TypeReference.Read(reader);
-        string memberName = reader.sav();
-        System.Reflection.BindingFlags flags = (System.Reflection.BindingFlags)reader.sax();
+        string memberName = reader.ReadString();
+        System.Reflection.BindingFlags flags = (System.Reflection.BindingFlags)reader.ReadInt32();
         return new MemberReference(type, memberName, flags);
     }
     public bool EqualsReference(MemberReference other) {

@@ -54,10 +54,10 @@ internal class MethodSignature {
     /// Stream order is id, name, static flag, parameter types, then generic arguments; it must
     /// match the encoder.
     /// </summary>
-    public static MethodSignature Read(EG2020_6e3db reader) {
-        System.Guid methodId = reader.sbh();
-        string methodName = reader.sav();
-        bool staticMethod = reader.sau();
+    public static MethodSignature Read(BinaryObjectReader reader) {
+        System.Guid methodId = reader.ReadGuid();
+        string methodName = reader.ReadString();
+        bool staticMethod = reader.ReadBool();
         TypeReference[] parameters = TypeReference.ReadArray(reader);
         TypeReference[] arguments = TypeReference.ReadArray(reader);
         return new MethodSignature(methodId, staticMethod, methodName, parameters, arguments);

@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 internal struct Lm2020_6e3db {
     private object content;
 
@@ -916,15 +917,15 @@ internal struct LX2020_6e3db {
     /// The reader supplies the fields in reverse order: handler length, handler offset, try length,
     /// then try offset. Changing this order would misread every clause.
     /// </summary>
-    internal void tto(EG2020_6e3db reader) {
-        handlerLength = reader.sax();
-        handlerOffset = reader.sax();
-        tryLength = reader.sax();
-        tryOffset = reader.sax();
+    internal void tto(BinaryObjectReader reader) {
+        handlerLength = reader.ReadInt32();
+        handlerOffset = reader.ReadInt32();
+        tryLength = reader.ReadInt32();
+        tryOffset = reader.ReadInt32();
     }
 }
 
-internal class LG2020_6e3db : Eh2020_6e3db {
+internal class LG2020_6e3db : VersionedSerializable {
     private int catchTypeToken;
 
     private bool catchesAll;
@@ -965,11 +966,11 @@ internal class LG2020_6e3db : Eh2020_6e3db {
     /// The catch-type token is present in the stream only when the clause does not catch all
     /// exceptions.
     /// </summary>
-    public override void ybt(EG2020_6e3db reader) {
+    public override void Handle(BinaryObjectReader reader) {
         range.tto(reader);
-        hek = reader.sau();
+        hek = reader.ReadBool();
         if (!hek) {
-            hej = reader.sax();
+            hej = reader.ReadInt32();
         }
     }
 
@@ -1094,7 +1095,7 @@ internal abstract class Lz2020_6e3db {
         return MemberwiseClone() as Lz2020_6e3db;
     }
 
-    public virtual void ymb(EG2020_6e3db reader) {
+    public virtual void ymb(BinaryObjectReader reader) {
     }
 
     protected Lz2020_6e3db() {

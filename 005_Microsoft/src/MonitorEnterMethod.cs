@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Looks up the Monitor.Enter overload with a ref lockTaken flag, which the runtime exposes from
 /// version 4 onward.

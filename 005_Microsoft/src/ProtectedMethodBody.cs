@@ -1,7 +1,8 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Decoded protected method body: instructions, locals, handlers, arguments, limits and options.
 /// </summary>
-internal class ProtectedMethodBody : Eh2020_6e3db {
+internal class ProtectedMethodBody : VersionedSerializable {
     private System.Guid id;
     private Lz2020_6e3db[] instructions;
     private LG2020_6e3db[] handlers;
@@ -18,7 +19,7 @@ internal class ProtectedMethodBody : Eh2020_6e3db {
     /// <summary>
     /// Reading happens in the constructor, so the context must already be able to supply a licence.
     /// </summary>
-    public ProtectedMethodBody(EG2020_6e3db reader, ProtectedMethodContext methodContext) {
+    public ProtectedMethodBody(BinaryObjectReader reader, ProtectedMethodContext methodContext) {
         context = methodContext;
         items = null;
         ybt(reader);
@@ -88,11 +89,11 @@ internal class ProtectedMethodBody : Eh2020_6e3db {
     /// The licence is handed to the reader before any body field is read and released at the end;
     /// the field order below must match the encoder.
     /// </summary>
-    private void ReadBody(EG2020_6e3db reader) {
-        EG2020_6e3db source = reader;
+    private void ReadBody(BinaryObjectReader reader) {
+        BinaryObjectReader source = reader;
         // The licence is fetched after the name was read in ybt, so a missing licence throws here
         // before any instruction is decoded.
-        reader.san(context.GetLicense());
+        reader.ReadBlobWithTransform(context.GetLicense());
         ReadInstructions(source);
         ReadLocals(source);
         ReadEntryIndex(source);
@@ -100,50 +101,50 @@ internal class ProtectedMethodBody : Eh2020_6e3db {
         // fields aligned.
         SkipFlag(source);
         ReadItems(source);
-        maxStack = source.sax();
+        maxStack = source.ReadInt32();
         ReadHandlers(source);
         ReadArguments(source);
         ReadOptions(source);
-        reader.sao();
+        reader.EndBlob();
     }
-    public override void ybt(EG2020_6e3db reader) {
+    public override void Handle(BinaryObjectReader reader) {
         // The id comes first, then the licence name, then the body; the name has to be known
         // before ReadBody asks for the licence.
         id = ReadId(reader);
         context.LicenseSource.ybt(reader);
         ReadBody(reader);
     }
-    internal static System.Guid ReadId(EG2020_6e3db reader) {
-        System.Guid result = reader.sbh();
+    internal static System.Guid ReadId(BinaryObjectReader reader) {
+        System.Guid result = reader.ReadGuid();
         return result;
     }
-    private void ReadHandlers(EG2020_6e3db reader) {
-        handlers = Eh2020_6e3db.wfj<LG2020_6e3db>(reader);
+    private void ReadHandlers(BinaryObjectReader reader) {
+        handlers = VersionedSerializable.wfj<LG2020_6e3db>(reader);
     }
-    private void ReadArguments(EG2020_6e3db reader) {
-        arguments = Ez2020_6e3db.rdz<tz2020_6e3db>(reader);
+    private void ReadArguments(BinaryObjectReader reader) {
+        arguments = ReadHelpers.ReadArray<tz2020_6e3db>(reader);
     }
-    private void ReadOptions(EG2020_6e3db reader) {
-        int value = reader.sax();
+    private void ReadOptions(BinaryObjectReader reader) {
+        int value = reader.ReadInt32();
         options = (ProtectedMethodBody.BodyOptions)value;
     }
-    private void ReadInstructions(EG2020_6e3db reader) {
+    private void ReadInstructions(BinaryObjectReader reader) {
         // The count is read before the reader is created so that exactly that many instructions
         // are decoded.
-        int count = reader.sax();
+        int count = reader.ReadInt32();
         tM2020_6e3db instructionReader = context.CreateInstructionReader(reader);
         instructions = instructionReader.gye(count);
     }
-    private void ReadLocals(EG2020_6e3db reader) {
-        locals = Ez2020_6e3db.rdz<tz2020_6e3db>(reader);
+    private void ReadLocals(BinaryObjectReader reader) {
+        locals = ReadHelpers.ReadArray<tz2020_6e3db>(reader);
     }
-    private void ReadEntryIndex(EG2020_6e3db reader) {
-        entryIndex = reader.sax();
+    private void ReadEntryIndex(BinaryObjectReader reader) {
+        entryIndex = reader.ReadInt32();
     }
-    private void SkipFlag(EG2020_6e3db reader) {
-        reader.sau();
+    private void SkipFlag(BinaryObjectReader reader) {
+        reader.ReadBool();
     }
-    private void ReadItems(EG2020_6e3db reader) {
+    private void ReadItems(BinaryObjectReader reader) {
         items = new LicenseItemCatalog(reader);
     }
     /// <summary>

@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Per-method state: the resolver for instruction operands and the licence source, which records
 /// the feature name once read.
@@ -24,10 +25,10 @@ internal class ProtectedMethodContext {
             return licenseSource;
         }
     }
-    public Eg2020_6e3db GetLicense() {
+    public ITransformer GetLicense() {
         return licenseSource.oqu();
     }
-    internal tM2020_6e3db CreateInstructionReader(EG2020_6e3db reader) {
+    internal tM2020_6e3db CreateInstructionReader(BinaryObjectReader reader) {
         tM2020_6e3db instructionReader = new tM2020_6e3db(reader, resolver);
         return instructionReader;
     }

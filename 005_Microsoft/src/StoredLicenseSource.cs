@@ -1,4 +1,4 @@
-internal partial class StoredLicenseSource : FY2020_6e3db, EK2020_6e3db {
+internal partial class StoredLicenseSource : FY2020_6e3db, IActivationHandler {
     /// <summary>
     /// Supplies the licence for a protected method, keyed by a feature name read from the encoded
     /// stream.
@@ -15,14 +15,14 @@ internal partial class StoredLicenseSource : FY2020_6e3db, EK2020_6e3db {
         owner = licenseOwner;
         NameRead += handler;
     }
-    public Eg2020_6e3db oqu() {
+    public ITransformer oqu() {
         // No feature name means the method is not licence-bound, so null is returned instead of
         // throwing.
         if (string.IsNullOrEmpty(name)) {
             return null;
         }
         object result = oqr();
-        Eg2020_6e3db license = result as Eg2020_6e3db;
+        ITransformer license = result as ITransformer;
         // A non-licence result is taken to be the lookup failure and becomes the inner exception
         // of the not-licensed error.
         if (license == null) {
@@ -33,8 +33,8 @@ internal partial class StoredLicenseSource : FY2020_6e3db, EK2020_6e3db {
     /// <summary>
     /// Listeners are notified after every read, including one that yields an empty name.
     /// </summary>
-    public void ybt(EG2020_6e3db reader) {
-        name = reader.sav();
+    public void Handle(BinaryObjectReader reader) {
+        name = reader.ReadString();
         if (NameRead != null) {
             NameRead.Invoke(name);
         }

@@ -13,8 +13,8 @@ internal abstract class TokenInstruction : Lz2020_6e3db {
     /// The kind is read right after the base operands, so subclasses must call this before reading
     /// their own fields.
     /// </summary>
-    public override void ymb(EG2020_6e3db reader) {
+    public override void ymb(BinaryObjectReader reader) {
         base.ymb(reader);
-        tokenKind = (FP2020_6e3db)reader.sax();
+        tokenKind = (FP2020_6e3db)reader.ReadInt32();
     }
 }

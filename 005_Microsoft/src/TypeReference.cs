@@ -66,8 +66,8 @@ internal class TypeReference {
     /// <summary>
     /// A leading kind tag picks plain type or generic parameter; any other tag is an error.
     /// </summary>
-    public static TypeReference Read(EG2020_6e3db reader) {
-        switch ((LS2020_6e3db)reader.sax()) {
+    public static TypeReference Read(BinaryObjectReader reader) {
+        switch ((LS2020_6e3db)reader.ReadInt32()) {
         case LS2020_6e3db.lmm:
             // ReadBody returns a new object; the empty instance only dispatches the virtual call.
             return new TypeReference().ReadBody(reader);
@@ -77,17 +77,17 @@ internal class TypeReference {
             throw new Microsoft.Licensing.Utils.GenException("{DD5B6A3A-010A-43fa-B060-08DDB98A5269}");
         }
     }
-    protected virtual TypeReference ReadBody(EG2020_6e3db reader) {
-        string name = reader.sav();
-        string typeSuffix = reader.sav();
+    protected virtual TypeReference ReadBody(BinaryObjectReader reader) {
+        string name = reader.ReadString();
+        string typeSuffix = reader.ReadString();
         // Generic arguments are nested references, read recursively through the tag switch.
         TypeReference[] arguments = ReadArray(reader);
         return new TypeReference(name, typeSuffix, arguments);
     }
-    internal static TypeReference[] ReadArray(EG2020_6e3db reader) {
+    internal static TypeReference[] ReadArray(BinaryObjectReader reader) {
         // A negative count makes the array allocation throw OverflowException; zero yields an
         // empty array.
-        int count = reader.sax();
+        int count = reader.ReadInt32();
         TypeReference[] result = new TypeReference[count];
         for (int i = 0; i < count; i++) {
             result[i] = Read(reader);

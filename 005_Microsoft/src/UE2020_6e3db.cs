@@ -1,6 +1,6 @@
 using Microsoft.Licensing;
 
-internal class UE2020_6e3db : Eg2020_6e3db
+internal class UE2020_6e3db : ITransformer
 {
     private Ut2020_6e3db[] keyProviders;
     private Ui2020_6e3db settings;

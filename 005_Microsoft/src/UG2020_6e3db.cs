@@ -1,7 +1,7 @@
 using MsUtil=Microsoft.Licensing.Utils;
 
 
-internal class UG2020_6e3db : Ek2020_6e3db
+internal class UG2020_6e3db : SerializableBase
 {
     
     private string itemName;
@@ -43,21 +43,21 @@ internal class UG2020_6e3db : Ek2020_6e3db
         }
     }
     
-    public override void ybu(Ee2020_6e3db writer)
+    public override void Process(BinaryObjectWriter writer)
     {
         this.bjv(writer);
-        writer.ger();
-        writer.gex(itemName);
-        writer.gex(itemValue);
-        writer.ges();
+        writer.BeginBlob();
+        writer.WriteValue(itemName);
+        writer.WriteValue(itemValue);
+        writer.EndBlob();
     }
     
-    public override void ybt(EG2020_6e3db reader)
+    public override void Handle(BinaryObjectReader reader)
     {
         this.wfh(reader);
-        reader.sam();
-        itemName = reader.sav();
-        itemValue = reader.sba();
-        reader.sao();
+        reader.ReadBlob();
+        itemName = reader.ReadString();
+        itemValue = reader.ReadUInt32();
+        reader.EndBlob();
     }
 }

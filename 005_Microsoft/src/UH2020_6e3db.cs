@@ -1,6 +1,6 @@
 using Microsoft.Licensing;
 
-internal class UH2020_6e3db : Ek2020_6e3db
+internal class UH2020_6e3db : SerializableBase
 {
     private byte[] data;
     private byte[] secondaryData;
@@ -18,14 +18,14 @@ internal class UH2020_6e3db : Ek2020_6e3db
                     || (value.Length == 0));
     }
     
-    public override void ybu(Ee2020_6e3db writer)
+    public override void Process(BinaryObjectWriter writer)
     {
-        writer.geu(data);
+        writer.WriteByteArray(data);
     }
 
-    public override void ybt(EG2020_6e3db reader)
+    public override void Handle(BinaryObjectReader reader)
     {
-        data = reader.sap();
+        data = reader.ReadByteArray();
     }
     
     private static void XorAt(byte[] buffer, int index, byte mask)

@@ -35,7 +35,7 @@ internal class UM2020_6e3db : Uo2020_6e3db
         this.wff(data);
     }
     
-    public UM2020_6e3db(EG2020_6e3db reader)
+    public UM2020_6e3db(BinaryObjectReader reader)
     {
         this.ybt(reader);
     }
@@ -294,74 +294,74 @@ internal class UM2020_6e3db : Uo2020_6e3db
     // We use binary serialization
     // Any change to the layout requires a version update
     //
-    protected override void nqe(EG2020_6e3db reader)
+    protected override void nqe(BinaryObjectReader reader)
     {
-        this.productId = reader.sav();
-        this.productVersion = reader.sav();
-        this.productName = reader.sav();
-        this.editionName = reader.sav();
-        this.storeType = ((LicenseStoreType)(reader.sax()));
-        this.storeLocation = reader.sav();
-        this.issueDate = ((System.DateTime)(reader.sas(typeof(System.DateTime))));
-        this.expirationDate = ((System.DateTime)(reader.sas(typeof(System.DateTime))));
-        this.limits.AddRange(Ez2020_6e3db.rea<UX2020_6e3db>(reader, muf));
-        Eh2020_6e3db.wfk(reader, typeof(string), typeof(byte[]), this.properties);
-        this.isTrial = reader.sau();
-        this.licenseId = reader.sav();
-        reader.sav();
-        this.isLocked = reader.sau();
-        reader.sau();
-        this.isActivated = reader.sau();
-        this.reservedFlag = reader.sau();
-        reader.sau();
-        reader.sav();
-        this.sequenceNumber = reader.sax();
-        this.attributes.AddRange(Ez2020_6e3db.rdz<UW2020_6e3db>(reader));
+        this.productId = reader.ReadString();
+        this.productVersion = reader.ReadString();
+        this.productName = reader.ReadString();
+        this.editionName = reader.ReadString();
+        this.storeType = ((LicenseStoreType)(reader.ReadInt32()));
+        this.storeLocation = reader.ReadString();
+        this.issueDate = ((System.DateTime)(reader.ReadValue(typeof(System.DateTime))));
+        this.expirationDate = ((System.DateTime)(reader.ReadValue(typeof(System.DateTime))));
+        this.limits.AddRange(ReadHelpers.ReadVersionedArray<UX2020_6e3db>(reader, muf));
+        VersionedSerializable.wfk(reader, typeof(string), typeof(byte[]), this.properties);
+        this.isTrial = reader.ReadBool();
+        this.licenseId = reader.ReadString();
+        reader.ReadString();
+        this.isLocked = reader.ReadBool();
+        reader.ReadBool();
+        this.isActivated = reader.ReadBool();
+        this.reservedFlag = reader.ReadBool();
+        reader.ReadBool();
+        reader.ReadString();
+        this.sequenceNumber = reader.ReadInt32();
+        this.attributes.AddRange(ReadHelpers.ReadArray<UW2020_6e3db>(reader));
         if (this.wfm(new System.Version("0.0.1305")))
         {
-            this.licenseLevel = ((LicenseLevel)(reader.sax()));
-            this.reminderType = ((EvaluationReminderType)(reader.sax()));
+            this.licenseLevel = ((LicenseLevel)(reader.ReadInt32()));
+            this.reminderType = ((EvaluationReminderType)(reader.ReadInt32()));
         }
         if (this.wfm(new System.Version("4.0.2013")))
         {
-            this.isOffline = reader.sau();
+            this.isOffline = reader.ReadBool();
         }
     }
     
     // We use binary serialization
     // Any change to the layout requires a version update
     //
-    protected override void nqf(Ee2020_6e3db writer)
+    protected override void nqf(BinaryObjectWriter writer)
     {
-        writer.gex(productId);
-        writer.gex(productVersion);
-        writer.gex(productName);
-        writer.gex(editionName);
-        writer.gex(((int)(storeType)));
-        writer.gex(storeLocation);
-        writer.gex(issueDate);
-        writer.gex(expirationDate);
-        Ek2020_6e3db.bjx(writer, limits);
-        Ek2020_6e3db.bjw(writer, properties);
-        writer.gex(isTrial);
-        writer.gex(licenseId);
-        writer.gex(string.Empty);
-        writer.gex(isLocked);
-        writer.gex(false);
-        writer.gex(isActivated);
-        writer.gex(reservedFlag);
-        writer.gex(false);
-        writer.gex(string.Empty);
-        writer.gex(sequenceNumber);
-        Ek2020_6e3db.bjx(writer, attributes);
+        writer.WriteValue(productId);
+        writer.WriteValue(productVersion);
+        writer.WriteValue(productName);
+        writer.WriteValue(editionName);
+        writer.WriteValue(((int)(storeType)));
+        writer.WriteValue(storeLocation);
+        writer.WriteValue(issueDate);
+        writer.WriteValue(expirationDate);
+        SerializableBase.bjx(writer, limits);
+        SerializableBase.bjw(writer, properties);
+        writer.WriteValue(isTrial);
+        writer.WriteValue(licenseId);
+        writer.WriteValue(string.Empty);
+        writer.WriteValue(isLocked);
+        writer.WriteValue(false);
+        writer.WriteValue(isActivated);
+        writer.WriteValue(reservedFlag);
+        writer.WriteValue(false);
+        writer.WriteValue(string.Empty);
+        writer.WriteValue(sequenceNumber);
+        SerializableBase.bjx(writer, attributes);
         if (this.bjz(writer, new System.Version("0.0.1305")))
         {
-            writer.gex(((int)(licenseLevel)));
-            writer.gex(((int)(reminderType)));
+            writer.WriteValue(((int)(licenseLevel)));
+            writer.WriteValue(((int)(reminderType)));
         }
         if (this.bjz(writer, new System.Version("4.0.2013")))
         {
-            writer.gex(isOffline);
+            writer.WriteValue(isOffline);
         }
     }
     

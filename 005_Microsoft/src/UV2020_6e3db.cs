@@ -54,7 +54,7 @@ internal sealed class UV2020_6e3db : Uo2020_6e3db
         }
     }
     
-    protected override void nqf(Ee2020_6e3db writer)
+    protected override void nqf(BinaryObjectWriter writer)
     {
         int ticketSize = ticket.Length;
         int shortTicketSize = shortTicket.Length;
@@ -64,17 +64,17 @@ internal sealed class UV2020_6e3db : Uo2020_6e3db
         EnsureFitsInNibble(((byte)(shortTicketSize)), "ShortTicketSize");
         byte formatByte = PackNibbles(((byte)(keyFormat)), ((byte)(ticketProviderType)));
         byte sizeByte = PackNibbles(((byte)(ticketSize)), ((byte)(shortTicketSize)));
-        writer.ens.Write(formatByte);
-        writer.ens.Write(sizeByte);
-        writer.ens.Write(ticket);
+        writer.ActiveWriter.Write(formatByte);
+        writer.ActiveWriter.Write(sizeByte);
+        writer.ActiveWriter.Write(ticket);
     }
     
-    protected override void nqe(EG2020_6e3db reader)
+    protected override void nqe(BinaryObjectReader reader)
     {
         try
         {
-            byte formatByte = reader.sbf();
-            byte sizeByte = reader.sbf();
+            byte formatByte = reader.ReadByteValue();
+            byte sizeByte = reader.ReadByteValue();
             this.keyFormat = ((ActivationKeyFormat)(HighNibble(formatByte)));
             this.ticketProviderType = ((LicenseTicketProviderType)(LowNibble(formatByte)));
             int ticketSize = HighNibble(sizeByte);
@@ -83,7 +83,7 @@ internal sealed class UV2020_6e3db : Uo2020_6e3db
             {
                 throw new MsUtil.GenException("Ticket size cannot have zero length");
             }
-            ticket = reader.sbg(ticketSize);
+            ticket = reader.ReadByteRange(ticketSize);
             this.ExtractShortTicket(shortTicketSize);
         }
         catch (Exception exception)
@@ -93,18 +93,18 @@ internal sealed class UV2020_6e3db : Uo2020_6e3db
         }
     }
     
-    protected override void ipr(Ee2020_6e3db writer)
+    protected override void ipr(BinaryObjectWriter writer)
     {
         if ((bed.Length != SignatureSize))
         {
             throw new MsUtil.GenException("Wrong signature size");
         }
-        writer.ens.Write(bed);
+        writer.ActiveWriter.Write(bed);
     }
     
-    protected override void ips(EG2020_6e3db reader)
+    protected override void ips(BinaryObjectReader reader)
     {
-        byte[] signatureBytes = reader.sbg(SignatureSize);
+        byte[] signatureBytes = reader.ReadByteRange(SignatureSize);
         if ((signatureBytes.Length != SignatureSize))
         {
             throw new InvalidLicenseKeyException("Wrong signature size", string.Empty);

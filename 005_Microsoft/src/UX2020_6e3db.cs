@@ -3,7 +3,7 @@ using Microsoft.Licensing.Utils;
 using Norrovo.Engine.Licensing.Persistence;
 using System;
 
-internal class UX2020_6e3db : Ek2020_6e3db
+internal class UX2020_6e3db : SerializableBase
 {
     private string name;
     private DateTime expirationDate;
@@ -156,34 +156,34 @@ internal class UX2020_6e3db : Ek2020_6e3db
         }
     }
     
-    public override void ybu(Ee2020_6e3db writer)
+    public override void Process(BinaryObjectWriter writer)
     {
         this.bjv(writer);
-        writer.ger();
-        writer.gex(name);
-        writer.gex(expirationDate);
-        writer.gex(concurrentUsageCount);
-        writer.gex(totalUsageCount);
-        writer.gex(workTime);
-        writer.gex(validityPeriod);
-        writer.gex(isUsageLimited);
-        writer.gex(expirationPeriod);
-        writer.ges();
+        writer.BeginBlob();
+        writer.WriteValue(name);
+        writer.WriteValue(expirationDate);
+        writer.WriteValue(concurrentUsageCount);
+        writer.WriteValue(totalUsageCount);
+        writer.WriteValue(workTime);
+        writer.WriteValue(validityPeriod);
+        writer.WriteValue(isUsageLimited);
+        writer.WriteValue(expirationPeriod);
+        writer.EndBlob();
     }
     
-    public override void ybt(EG2020_6e3db reader)
+    public override void Handle(BinaryObjectReader reader)
     {
         this.wfh(reader);
-        reader.sam();
-        name = reader.sav();
-        expirationDate = reader.sbj();
-        concurrentUsageCount = reader.sba();
-        totalUsageCount = reader.sba();
-        workTime = reader.sbi();
-        validityPeriod = reader.sbi();
-        isUsageLimited = reader.sau();
-        expirationPeriod = reader.sbi();
-        reader.sao();
+        reader.ReadBlob();
+        name = reader.ReadString();
+        expirationDate = reader.ReadDateTime();
+        concurrentUsageCount = reader.ReadUInt32();
+        totalUsageCount = reader.ReadUInt32();
+        workTime = reader.ReadTimeSpan();
+        validityPeriod = reader.ReadTimeSpan();
+        isUsageLimited = reader.ReadBool();
+        expirationPeriod = reader.ReadTimeSpan();
+        reader.EndBlob();
     }
     
     private static bool IsUnset(object value)

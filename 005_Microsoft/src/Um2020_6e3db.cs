@@ -3,7 +3,7 @@ using Microsoft.Licensing;
 using MsUtil=Microsoft.Licensing.Utils;
 
 
-internal class Um2020_6e3db : Ek2020_6e3db
+internal class Um2020_6e3db : SerializableBase
 {
     private LicenseStoreType storeType;
     private string storeName;
@@ -45,17 +45,17 @@ internal class Um2020_6e3db : Ek2020_6e3db
         }
     }
     
-    public override void ybu(Ee2020_6e3db writer)
+    public override void Process(BinaryObjectWriter writer)
     {
         this.bjv(writer);
-        writer.gex(((byte)(storeType)));
-        writer.gex(storeName);
+        writer.WriteValue(((byte)(storeType)));
+        writer.WriteValue(storeName);
     }
     
-    public override void ybt(EG2020_6e3db reader)
+    public override void Handle(BinaryObjectReader reader)
     {
         this.wfh(reader);
-        storeType = ((LicenseStoreType)(reader.sbf()));
-        storeName = reader.sav();
+        storeType = ((LicenseStoreType)(reader.ReadByteValue()));
+        storeName = reader.ReadString();
     }
 }

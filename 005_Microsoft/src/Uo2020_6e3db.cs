@@ -1,7 +1,7 @@
 using Microsoft.Licensing;
 using System;
 
-internal abstract class Uo2020_6e3db : Ek2020_6e3db
+internal abstract class Uo2020_6e3db : SerializableBase
 {
     private byte[] rawContent;
     private byte[] signature = new byte[0];
@@ -27,17 +27,17 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         }
     }
     
-    public sealed override void ybu(Ee2020_6e3db writer)
+    public sealed override void Process(BinaryObjectWriter writer)
     {
         this.bvd(writer, true);
     }
     
-    public sealed override void ybt(EG2020_6e3db reader)
+    public sealed override void Handle(BinaryObjectReader reader)
     {
         this.bvc(reader, true);
     }
     
-    public void bvc(EG2020_6e3db reader, bool readSignature)
+    public void bvc(BinaryObjectReader reader, bool readSignature)
     {
         if (this.oli)
         {
@@ -45,12 +45,12 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         }
         if (this.olj)
         {
-            rawContent = reader.sam();
+            rawContent = reader.ReadBlob();
         }
         this.nqe(reader);
         if (this.olj)
         {
-            reader.sao();
+            reader.EndBlob();
         }
         if (readSignature)
         {
@@ -58,12 +58,12 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         }
     }
     
-    public void bvd(Ee2020_6e3db writer, bool writeSignature)
+    public void bvd(BinaryObjectWriter writer, bool writeSignature)
     {
         bool hasSignature = this.bee;
         if (hasSignature)
         {
-            writer.gfb();
+            writer.EnableBinaryCompatibility();
         }
         if (this.oli)
         {
@@ -73,7 +73,7 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         {
             if (this.olj)
             {
-                writer.ger();
+                writer.BeginBlob();
             }
             if ((!hasSignature 
                         || (rawContent == null)))
@@ -82,11 +82,11 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
             }
             else
             {
-                writer.ens.Write(rawContent);
+                writer.ActiveWriter.Write(rawContent);
             }
             if (this.olj)
             {
-                writer.ges();
+                writer.EndBlob();
             }
             if (writeSignature)
             {
@@ -97,12 +97,12 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         {
             if (hasSignature)
             {
-                writer.gfc();
+                writer.DisableBinaryCompatibility();
             }
         }
     }
     
-    public Ek2020_6e3db bef
+    public SerializableBase bef
     {
         get
         {
@@ -150,19 +150,19 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         }
     }
     
-    protected virtual void ipr(Ee2020_6e3db writer)
+    protected virtual void ipr(BinaryObjectWriter writer)
     {
-        writer.gew(this.signature);
+        writer.WriteArrayWithTypes(this.signature);
     }
     
-    protected virtual void ips(EG2020_6e3db reader)
+    protected virtual void ips(BinaryObjectReader reader)
     {
-        this.signature = ((byte[])(reader.saq(typeof(byte))));
+        this.signature = ((byte[])(reader.ReadArray(typeof(byte))));
     }
     
-    protected abstract void nqe(EG2020_6e3db reader);
+    protected abstract void nqe(BinaryObjectReader reader);
     
-    protected abstract void nqf(Ee2020_6e3db writer);
+    protected abstract void nqf(BinaryObjectWriter writer);
     
     protected virtual bool olj
     {
@@ -179,7 +179,7 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
         return this.bef.bkb();
     }
 
-    private class ContentView : Ek2020_6e3db
+    private class ContentView : SerializableBase
     {
         private readonly Uo2020_6e3db owner;
         
@@ -188,12 +188,12 @@ internal abstract class Uo2020_6e3db : Ek2020_6e3db
             this.owner = owner;
         }
         
-        public override void ybu(Ee2020_6e3db writer)
+        public override void Process(BinaryObjectWriter writer)
         {
             this.owner.bvd(writer, false);
         }
         
-        public override void ybt(EG2020_6e3db reader)
+        public override void Handle(BinaryObjectReader reader)
         {
             this.owner.bvc(reader, false);
         }

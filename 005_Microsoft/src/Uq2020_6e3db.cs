@@ -4,7 +4,7 @@ using Norrovo.Engine.Licensing.Persistence;
 using System;
 using System.Collections.Generic;
 
-internal class Uq2020_6e3db : Ek2020_6e3db
+internal class Uq2020_6e3db : SerializableBase
 {
     private UM2020_6e3db license = null;
     private List<LimitEntry> limits = new List<LimitEntry>(); 
@@ -30,7 +30,7 @@ internal class Uq2020_6e3db : Ek2020_6e3db
         this.wff(data);
     }
     
-    internal Uq2020_6e3db(EG2020_6e3db reader)
+    internal Uq2020_6e3db(BinaryObjectReader reader)
     {
         this.ybt(reader);
     }
@@ -163,53 +163,53 @@ internal class Uq2020_6e3db : Ek2020_6e3db
         this.isReleased = source.isReleased;
     }
     
-    public override void ybu(Ee2020_6e3db writer)
+    public override void Process(BinaryObjectWriter writer)
     {
         this.EnsureInitialized();
         this.bjv(writer);
-        writer.ger();
+        writer.BeginBlob();
         this.WriteLicense(writer);
         this.WriteLimits(writer);
-        writer.gex(usedTime);
-        writer.gex(creationTime);
-        writer.gex(isLocked);
-        writer.gex(note);
-        writer.gex(isReleased);
-        writer.ges();
+        writer.WriteValue(usedTime);
+        writer.WriteValue(creationTime);
+        writer.WriteValue(isLocked);
+        writer.WriteValue(note);
+        writer.WriteValue(isReleased);
+        writer.EndBlob();
     }
 
-    public override void ybt(EG2020_6e3db reader)
+    public override void Handle(BinaryObjectReader reader)
     {
         this.wfh(reader);
-        reader.sam();
+        reader.ReadBlob();
         this.ReadLicense(reader);
         this.ReadLimits(reader);
-        this.usedTime = reader.sbi();
-        this.creationTime = reader.sbj();
-        this.isLocked = reader.sau();
-        this.note = reader.sav();
-        this.isReleased = reader.sau();
-        reader.sao();
+        this.usedTime = reader.ReadTimeSpan();
+        this.creationTime = reader.ReadDateTime();
+        this.isLocked = reader.ReadBool();
+        this.note = reader.ReadString();
+        this.isReleased = reader.ReadBool();
+        reader.EndBlob();
     }
     
-    private void WriteLicense(Ee2020_6e3db writer)
+    private void WriteLicense(BinaryObjectWriter writer)
     {
         license.ybu(writer);
     }
     
-    private void ReadLicense(EG2020_6e3db reader)
+    private void ReadLicense(BinaryObjectReader reader)
     {
         this.license = new UM2020_6e3db(reader);
     }
 
-    private void WriteLimits(Ee2020_6e3db writer)
+    private void WriteLimits(BinaryObjectWriter writer)
     {
-        En2020_6e3db.pwd(writer, limits);
+        WriteHelpers.WriteCollection(writer, limits);
     }
 
-    private void ReadLimits(EG2020_6e3db reader)
+    private void ReadLimits(BinaryObjectReader reader)
     {
-        LimitEntry[] entries = Ez2020_6e3db.rdz<LimitEntry>(reader);
+        LimitEntry[] entries = ReadHelpers.ReadArray<LimitEntry>(reader);
         limits.AddRange(entries);
     }
     
@@ -240,7 +240,7 @@ internal class Uq2020_6e3db : Ek2020_6e3db
         return null;
     }
 
-    private class LimitEntry : Ek2020_6e3db
+    private class LimitEntry : SerializableBase
     {
         private Ux2020_6e3db limitType;
         private string name;
@@ -262,18 +262,18 @@ internal class Uq2020_6e3db : Ek2020_6e3db
             this.wff(data);
         }
         
-        public override void ybu(Ee2020_6e3db writer)
+        public override void Process(BinaryObjectWriter writer)
         {
-            writer.gex(((int)(limitType)));
-            writer.gex(name);
-            writer.gez(value);
+            writer.WriteValue(((int)(limitType)));
+            writer.WriteValue(name);
+            writer.WriteTypedValue(value);
         }
         
-        public override void ybt(EG2020_6e3db reader)
+        public override void Handle(BinaryObjectReader reader)
         {
-            limitType = ((Ux2020_6e3db)(Enum.ToObject((typeof(Ux2020_6e3db)), reader.sax())));
-            name = reader.sav();
-            value = reader.sar();
+            limitType = ((Ux2020_6e3db)(Enum.ToObject((typeof(Ux2020_6e3db)), reader.ReadInt32())));
+            name = reader.ReadString();
+            value = reader.ReadTypedObject();
         }
         
         public Ux2020_6e3db LimitType

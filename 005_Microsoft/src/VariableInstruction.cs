@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 /// <summary>
 /// Pushes access to a numbered variable, where the kind field selects which variable set the index
 /// refers to.
@@ -30,10 +31,10 @@ internal sealed class VariableInstruction : Lz2020_6e3db {
     /// <summary>
     /// Operand order is base fields, then kind, then index; it must match the encoder.
     /// </summary>
-    public override void ymb(EG2020_6e3db reader) {
+    public override void ymb(BinaryObjectReader reader) {
         base.ymb(reader);
-        variableKind = (Ls2020_6e3db)reader.sax();
-        index = reader.sax();
+        variableKind = (Ls2020_6e3db)reader.ReadInt32();
+        index = reader.ReadInt32();
     }
     private static void CheckIndex(int value) {
         if (value < 0) {

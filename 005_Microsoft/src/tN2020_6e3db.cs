@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Runtime;
 using System;
 using System.Globalization;
 using System.Reflection;

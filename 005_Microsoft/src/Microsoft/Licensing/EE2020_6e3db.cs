@@ -8,7 +8,7 @@ namespace Microsoft.Licensing
     /// <summary>
     /// Custom state serializer
     /// </summary>
-    internal class Ee2020_6e3db : EH2020_6e3db, IDisposable
+    internal class Ee2020_6e3db : SerializationContext, IDisposable
     {
 
         #region Private Members
@@ -50,7 +50,7 @@ namespace Microsoft.Licensing
         /// Store the next field in the underlying stream, call this before writing any fields. 
         /// </summary>
         /// <param name="encryption">Encryption for the field, or null</param>
-        public void PutField(Eg2020_6e3db encryption)
+        public void PutField(ITransformer encryption)
         {
             // Each field is collected in its own memory buffer so DoneCurrentField can encrypt it
             // as a whole. A null encryption leaves the bytes as written.
@@ -212,7 +212,7 @@ namespace Microsoft.Licensing
         /// throws GenException if the value is not primitive type
         public void PutPrimitive(Object value, Type type)
         {
-            switch (Ez2020_6e3db.reh(type))
+            switch (ReadHelpers.GetTypeCodeValue(type))
             {
                 case ((int)TypeCode.Boolean):
                     Writer.Write((bool)value);
@@ -301,7 +301,7 @@ namespace Microsoft.Licensing
         {
             // The type code is written first so a reader can choose the type before reading the
             // value.
-            PutPrimitive(Ez2020_6e3db.reh(value.GetType()));
+            PutPrimitive(ReadHelpers.GetTypeCodeValue(value.GetType()));
             PutPrimitive(value);
         }
 

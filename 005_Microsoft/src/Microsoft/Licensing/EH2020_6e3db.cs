@@ -9,7 +9,7 @@ namespace Microsoft.Licensing
     /// <summary>
     /// Custom state object
     /// </summary>
-    internal abstract class Eh2020_6e3db : EK2020_6e3db
+    internal abstract class Eh2020_6e3db : IActivationHandler
     {
         public delegate System.Version GetLicenseVersionDelegate();
 
@@ -17,7 +17,7 @@ namespace Microsoft.Licensing
         /// Read the object state from the reader
         /// </summary>
         /// <param name="reader">Reader object</param>
-        public abstract void ybt(EG2020_6e3db reader);
+        public abstract void ybt(BinaryObjectReader reader);
 
         /// <summary>
         /// Until something else is set, the version comes from the assembly version of this
@@ -76,7 +76,7 @@ namespace Microsoft.Licensing
         /// <param name="readStream">Reader stream</param>
         public void ReadState(Stream readStream)
         {
-            Ez2020_6e3db.rec(readStream, this);
+            ReadHelpers.Deserialize(readStream, this);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Microsoft.Licensing
         /// <param name="binaryState">Binary state</param>
         public void ReadState(byte[] binaryState)
         {
-            Ez2020_6e3db.red(binaryState, this);
+            ReadHelpers.DeserializeBytes(binaryState, this);
         }
         #endregion
 
@@ -107,28 +107,28 @@ namespace Microsoft.Licensing
         /// license object itself 
         /// </summary>
         /// <param name="reader">Reader object</param>
-        protected System.Version ReadLicenseVersion(EG2020_6e3db reader)
+        protected System.Version ReadLicenseVersion(BinaryObjectReader reader)
         {
             // The string must parse as System.Version, or this throws. The parsed value also
             // becomes the explicit version used for later comparisons.
-            string sVersion = reader.sav();
+            string sVersion = reader.ReadString();
             m_licenseVersion = new System.Version(sVersion);
             return m_licenseVersion;
         }
 
-        protected static T[] ReadArray<T>(EG2020_6e3db reader, System.Version version)
+        protected static T[] ReadArray<T>(BinaryObjectReader reader, System.Version version)
         {
-            return Ez2020_6e3db.rea<T>(reader, version);
+            return ReadHelpers.ReadVersionedArray<T>(reader, version);
         }
 
-        protected static T[] ReadArray<T>(EG2020_6e3db reader)
+        protected static T[] ReadArray<T>(BinaryObjectReader reader)
         {
-            return Ez2020_6e3db.rdz<T>(reader);
+            return ReadHelpers.ReadArray<T>(reader);
         }
 
-        protected static void ReadDictionary(EG2020_6e3db reader, Type keyType, Type valueType, IDictionary dictionary)
+        protected static void ReadDictionary(BinaryObjectReader reader, Type keyType, Type valueType, IDictionary dictionary)
         {
-            Ez2020_6e3db.reb(reader, keyType, valueType, dictionary);
+            ReadHelpers.ReadDictionary(reader, keyType, valueType, dictionary);
         }
         #endregion
 

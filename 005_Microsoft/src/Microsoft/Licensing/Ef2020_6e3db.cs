@@ -35,7 +35,7 @@ namespace Microsoft.Licensing
         {
             // The key text is rebuilt from the ticket state, not taken from the string that was
             // parsed.
-            byte[] ticketBytes = m_legacyTickert.GetLicenseState();
+            byte[] ticketBytes = m_legacyTickert.ToBytes();
 
             string keyStr = KeyEncoding.Encode(ticketBytes);
             // An encoded number longer than the format allows cannot be shown. For example, 26

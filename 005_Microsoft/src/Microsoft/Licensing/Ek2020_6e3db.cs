@@ -10,7 +10,7 @@ namespace Microsoft.Licensing
     /// Implementes custom state serialization.
     /// Note that the actual data is stored in the derived object.
     /// </summary>
-    internal abstract class Ek2020_6e3db : Eh2020_6e3db, Eq2020_6e3db, EK2020_6e3db
+    internal abstract class Ek2020_6e3db : Eh2020_6e3db, IActivationStep, IActivationHandler
     {
         protected Ek2020_6e3db()
         {
@@ -45,7 +45,7 @@ namespace Microsoft.Licensing
         /// <param name="dictionary">Dictionary</param>
         protected static void WriteDictionary(Ee2020_6e3db writer, IDictionary dictionary)
         {
-            En2020_6e3db.pwe(writer, dictionary);
+            WriteHelpers.WriteDictionary(writer, dictionary);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Microsoft.Licensing
         /// <param name="array">Array</param>
         protected static void WriteArray(Ee2020_6e3db writer, ICollection array)
         {
-            En2020_6e3db.pwd(writer, array);
+            WriteHelpers.WriteCollection(writer, array);
         }
         #endregion
 
@@ -85,14 +85,14 @@ namespace Microsoft.Licensing
         }
         public byte[] GetLicenseState()
         {
-            return En2020_6e3db.pwh(this);
+            return WriteHelpers.SerializeToBytes(this);
         }
 
         public byte[] SaveStateToByteArray()
         {
             using (MemoryStream memoryStream = new MemoryStream())
             {
-                En2020_6e3db.pwg(memoryStream, this);
+                WriteHelpers.SerializeWithCompatibility(memoryStream, this);
                 // ToArray returns only the written bytes.
                 return memoryStream.ToArray();
             }
@@ -100,7 +100,7 @@ namespace Microsoft.Licensing
 
         public void SaveStateToStream(Stream outputStream)
         {
-            En2020_6e3db.pwf(outputStream, this);
+            WriteHelpers.Serialize(outputStream, this);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Microsoft.Licensing
     /// <summary>
     /// Represents legacy generation license ticket.
     /// </summary>
-    internal class Ey2020_6e3db : Eh2020_6e3db
+    internal class Ey2020_6e3db : VersionedSerializable
     {
         private UR2020_6e3db m_primaryTicket;
         private UR2020_6e3db m_secondTicket;
@@ -42,8 +42,8 @@ namespace Microsoft.Licensing
 
         internal Ey2020_6e3db(byte[] data)
         {
-            // Fields are filled by ybt, which ReadState invokes.
-            this.ReadState(data);
+            // Fields are filled by Handle, which DeserializeFromBytes invokes.
+            this.DeserializeFromBytes(data);
         }
 
         #region Properties
@@ -73,25 +73,25 @@ namespace Microsoft.Licensing
         }
         #endregion
         
-        #region Eh2020_6e3db Members
-        public override void ybt(EG2020_6e3db reader)
+        #region VersionedSerializable Members
+        public override void Handle(BinaryObjectReader reader)
         {
             // Read order is version, key id, then both tickets inside one encrypted field. It must
             // match the layout that was written.
-            ReadLicenseVersion(reader);
-            this.m_kid = reader.sav();
+            ReadVersion(reader);
+            this.m_kid = reader.ReadString();
             // The key id read just before is used to build the decryption, so it must come first.
-            reader.san(DecodeEncryption(Ui2020_6e3db.vjg));
+            reader.ReadBlobWithTransform(DecodeEncryption(Ui2020_6e3db.vjg));
             this.m_primaryTicket = new UR2020_6e3db(reader);
             this.m_secondTicket = new UR2020_6e3db(reader);
             // Closes the encrypted field opened by san.
-            reader.sao();
+            reader.EndBlob();
         }
         #endregion
 
         #region Cryptography
 
-        private Eg2020_6e3db DecodeEncryption(Ui2020_6e3db keyInfo)
+        private ITransformer DecodeEncryption(Ui2020_6e3db keyInfo)
         {
             return new UJ2020_6e3db(Ua2020_6e3db.asj(DecodeTicketData(this.m_kid)), keyInfo);
         }

@@ -380,7 +380,7 @@ namespace Microsoft.Licensing
             }
         }
 
-        private class LockingState : Ek2020_6e3db
+        private class LockingState : SerializableBase
         {
             private Hashtable sessions = new Hashtable();
 
@@ -392,20 +392,20 @@ namespace Microsoft.Licensing
                 }
             }
 
-            public override void ybu(Ee2020_6e3db writer)
+            public override void Process(BinaryObjectWriter writer)
             {
-                Ek2020_6e3db.bjw(writer, sessions);
+                SerializableBase.bjw(writer, sessions);
             }
 
             /// <summary>
             /// Clears the table on failure, so a bad read never leaves it half-filled.
             /// </summary>
-            public override void ybt(EG2020_6e3db reader)
+            public override void Handle(BinaryObjectReader reader)
             {
                 ClearSessions();
                 try
                 {
-                    Eh2020_6e3db.wfk(reader, typeof(string), typeof(FO2020_6e3db), sessions);
+                    VersionedSerializable.wfk(reader, typeof(string), typeof(FO2020_6e3db), sessions);
                 }
                 catch
                 {

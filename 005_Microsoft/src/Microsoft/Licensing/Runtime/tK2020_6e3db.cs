@@ -141,13 +141,13 @@ sealed class tK2020_6e3db : FB2020_6e3db
     /// <summary>
     /// Each opcode is stored as a pair: the encoded byte and the key used for it.
     /// </summary>
-    public override Ff2020_6e3db qcy(EG2020_6e3db bqj)
+    public override Ff2020_6e3db qcy(BinaryObjectReader bqj)
     {
         // Load encoded value
-        byte loadBase = bqj.sbf();
+        byte loadBase = bqj.ReadByteValue();
 
         // Load key
-        byte shifting = bqj.sbf();
+        byte shifting = bqj.ReadByteValue();
 
         // Compute
         byte value = (byte)(loadBase ^ shifting);
@@ -155,7 +155,7 @@ sealed class tK2020_6e3db : FB2020_6e3db
         return rm;
     }
 
-    public override void qcz(Ee2020_6e3db bqm, Ff2020_6e3db bqn)
+    public override void qcz(BinaryObjectWriter bqm, Ff2020_6e3db bqn)
     {
         byte value0 = (byte)bqn.hux();
 

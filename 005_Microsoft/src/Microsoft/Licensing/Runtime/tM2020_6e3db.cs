@@ -5,7 +5,7 @@ namespace Microsoft.Licensing.Runtime
 	class tM2020_6e3db : FT2020_6e3db
     {
 		#region Section: Creation
-		public tM2020_6e3db(EG2020_6e3db acn, FB2020_6e3db aco) : base(aco, acn)
+		public tM2020_6e3db(BinaryObjectReader acn, FB2020_6e3db aco) : base(aco, acn)
 		{
 		}
 		#endregion

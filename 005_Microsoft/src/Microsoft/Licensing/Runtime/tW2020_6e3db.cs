@@ -20,11 +20,11 @@ namespace Microsoft.Licensing.Runtime
 			ajo = abq;
 		}
 
-		public override void ymb(EG2020_6e3db bsm)
+		public override void ymb(BinaryObjectReader bsm)
 		{
 			base.ymb(bsm);
 
-			ajo = bsm.sax();
+			ajo = bsm.ReadInt32();
 		}
 
 		internal FieldInfo mcv(tw2020_6e3db abr)
@@ -94,11 +94,11 @@ namespace Microsoft.Licensing.Runtime
 			brp.cra.nwu(bw);
 		}
 
-		public override void ymb(EG2020_6e3db bsn)
+		public override void ymb(BinaryObjectReader bsn)
 		{
 			base.ymb(bsn);
 
-			akd = bsn.sau();
+			akd = bsn.ReadBool();
 		}
 	}
 

@@ -21,12 +21,12 @@ namespace Microsoft.Licensing.Runtime
 			akj = aby;
 		}
 
-		public override void ymb(EG2020_6e3db bsp)
+		public override void ymb(BinaryObjectReader bsp)
 		{
 			base.ymb(bsp);
 			
-			aki = bsp.sax();
-			akj = bsp.sau();
+			aki = bsp.ReadInt32();
+			akj = bsp.ReadBool();
 		}
 
 		internal override void yma(tw2020_6e3db brs)
@@ -115,12 +115,12 @@ namespace Microsoft.Licensing.Runtime
 			akl = acg;
 		}
 
-		public override void ymb(EG2020_6e3db bsq)
+		public override void ymb(BinaryObjectReader bsq)
 		{
 			base.ymb(bsq);
 			
-			akk = bsq.sau();
-			akl = bsq.sax();
+			akk = bsq.ReadBool();
+			akl = bsq.ReadInt32();
 		}
 
 		internal override void yma(tw2020_6e3db brt)

@@ -10,7 +10,7 @@ namespace Microsoft.Licensing.Runtime
 /// <summary>
 /// Resource store keyed by Guid; a duplicate id throws from Dictionary.Add.
 /// </summary>
-class te2020_6e3db : Eh2020_6e3db
+class te2020_6e3db : VersionedSerializable
 {
     readonly Dictionary<Guid, byte[]> muh = new Dictionary<Guid, byte[]>();
 
@@ -38,18 +38,18 @@ class te2020_6e3db : Eh2020_6e3db
         return bz;
     }
 
-    #region Implementation of Eh2020_6e3db
+    #region Implementation of VersionedSerializable
     /// <summary>
     /// Stream layout: a count, then pairs of Guid and byte array.
     /// </summary>
-    public override void ybt(EG2020_6e3db bnl)
+    public override void Handle(BinaryObjectReader bnl)
     {
-        int num1 = bnl.sax();
+        int num1 = bnl.ReadInt32();
         for (int i0 = 0; i0 < num1; i0++)
         {
-            Guid guidID = bnl.sbh();
+            Guid guidID = bnl.ReadGuid();
 
-            byte[] resource = bnl.sap();
+            byte[] resource = bnl.ReadByteArray();
             eto(guidID, resource);
         }
     }

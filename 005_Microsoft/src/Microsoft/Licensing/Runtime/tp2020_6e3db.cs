@@ -48,12 +48,12 @@ sealed class tp2020_6e3db : Lz2020_6e3db
     /// <summary>
     /// Field order must match the writer: the flag is read before the index.
     /// </summary>
-    public override void ymb(EG2020_6e3db bsg)
+    public override void ymb(BinaryObjectReader bsg)
     {
         base.ymb(bsg);
 
-        akd = bsg.sau();
-        akc = bsg.sax();
+        akd = bsg.ReadBool();
+        akc = bsg.ReadInt32();
     }
 }
 
@@ -101,10 +101,10 @@ sealed class ts2020_6e3db : Lz2020_6e3db
         bri.uyz(ake, e);
     }
 
-    public override void ymb(EG2020_6e3db bsh)
+    public override void ymb(BinaryObjectReader bsh)
     {
         base.ymb(bsh);
-        ake = bsh.sax();
+        ake = bsh.ReadInt32();
     }
 }
 
@@ -144,13 +144,13 @@ sealed class tF2020_6e3db : Lz2020_6e3db
         }
     }
 
-    public override void ymb(EG2020_6e3db bsi)
+    public override void ymb(BinaryObjectReader bsi)
     {
         base.ymb(bsi);
 
         // Same field order as the argument loader: flag first, then index.
-        akd = bsi.sau();
-        ake = bsi.sax();
+        akd = bsi.ReadBool();
+        ake = bsi.ReadInt32();
     }
 }
 
@@ -183,11 +183,11 @@ sealed class tL2020_6e3db : Lz2020_6e3db
         throw ex;
     }
 
-    public override void ymb(EG2020_6e3db bsj)
+    public override void ymb(BinaryObjectReader bsj)
     {
         base.ymb(bsj);
 
-        akf = bsj.sau();
+        akf = bsj.ReadBool();
     }
 }
 }

@@ -41,10 +41,10 @@ abstract class tE2020_6e3db : tt2020_6e3db
         akg = abd;
     }
 
-    public override void ymb(EG2020_6e3db bsk)
+    public override void ymb(BinaryObjectReader bsk)
     {
         base.ymb(bsk);
-        akg = bsk.sax();
+        akg = bsk.ReadInt32();
     }
 
     internal Type tym(tw2020_6e3db abe)
@@ -213,11 +213,11 @@ sealed class tV2020_6e3db : tE2020_6e3db
         }
     }
 
-    public override void ymb(EG2020_6e3db bsl)
+    public override void ymb(BinaryObjectReader bsl)
     {
         base.ymb(bsl);
 
-        akd = bsl.sau();
+        akd = bsl.ReadBool();
     }
 }
 

@@ -17,15 +17,15 @@ sealed class tx2020_6e3db : Lz2020_6e3db
         akh = (int[])abw.oye;
     }
 
-    public override void ymb(EG2020_6e3db bso)
+    public override void ymb(BinaryObjectReader bso)
     {
         base.ymb(bso);
 
-        int num = bso.sax();
+        int num = bso.ReadInt32();
         akh = new int[num];
         for (int i = 0; i < akh.Length; i++)
         {
-            akh[i] = bso.sax();
+            akh[i] = bso.ReadInt32();
         }
     }
 

@@ -3,7 +3,7 @@ namespace Microsoft.Licensing.Runtime
 /// <summary>
 /// Slot descriptor: a slot number paired with a type token, read in that order.
 /// </summary>
-sealed class tz2020_6e3db : Eh2020_6e3db
+sealed class tz2020_6e3db : VersionedSerializable
 {
     int muf;
     int mug;
@@ -26,10 +26,10 @@ sealed class tz2020_6e3db : Eh2020_6e3db
         get { return mug; }
     }
 
-    public override void ybt(EG2020_6e3db bnk)
+    public override void Handle(BinaryObjectReader bnk)
     {
-        muf = bnk.sax();
-        mug = bnk.sax();
+        muf = bnk.ReadInt32();
+        mug = bnk.ReadInt32();
     }
 }
 }
