@@ -1,11 +1,9 @@
 using System;
-using System.Reflection;
 using System.ServiceModel;
 using System.ServiceProcess;
 using Norrovo.Distributor.Contracts;
 using Norrovo.Distributor.Contracts.Client.Diagnostics;
 using Norrovo.Distributor.Contracts.Server;
-using Norrovo.Distributor.Core.Logging;
 using Norrovo.Distributor.Host;
 using Xunit;
 
@@ -20,17 +18,10 @@ namespace Norrovo.Distributor.Tests
             return new ChannelFactory<T>(binding, new EndpointAddress("http://localhost:8731/Norrovo.Distributor.Services/" + name)).CreateChannel();
         }
 
-        private static void Run(ServiceBase host, string method)
-        {
-            var args = method == "OnStart" ? new object[] { new string[0] } : new object[0];
-            typeof(HostService).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, args);
-        }
-
         [Fact]
         public void HostStartsTheServicesOnLoopbackAndStopsThem()
         {
-            var host = new HostService(SystemDiagnosticsTraceLogSinkFactory.Instance);
-            Run(host, "OnStart");
+            var host = new RunningHost();
             try
             {
                 Assert.False(string.IsNullOrEmpty(Client<IServiceVersion>("ServiceVersion").ServiceVersion()));
@@ -40,7 +31,7 @@ namespace Norrovo.Distributor.Tests
             }
             finally
             {
-                Run(host, "OnStop");
+                host.Dispose();
             }
             Assert.ThrowsAny<CommunicationException>(() => Client<IServiceVersion>("ServiceVersion").ServiceVersion());
         }

@@ -10,7 +10,8 @@ using Xunit;
 namespace Norrovo.Distributor.Tests
 {
     /// <summary>
-    /// The host with its services and the web admin, started once for the web tests.
+    /// The host with its services and the web admin, started as HostService.OnStart starts them
+    /// and stopped on Dispose.
     /// </summary>
     public sealed class RunningHost : IDisposable
     {
