@@ -32,5 +32,11 @@ namespace Norrovo.Distributor.Tests
             SLMRuntimeFactory.ValidatePermutationShortId("1A2b3");
             Assert.Throws<InvalidOperationException>(() => new SLMRuntimeFactory { PermutationShortId = "1a2b3" }.CreateSLMRuntime());
         }
+
+        [Fact]
+        public void ThePermutationBesideTheRuntimeGivesItsShortId()
+        {
+            Assert.Equal("6e3db", RedistributableAssemblyNameFormatter.Probing.Permutations.DerivePermutationShortCodeFromPermutationsBeside(typeof(SLMRuntime).Assembly));
+        }
     }
 }
