@@ -1,3 +1,4 @@
+using Microsoft.Licensing;
 /// <summary>
 /// Machine identity store. It creates and saves a random GUID on first Initialize when none is
 /// stored.

@@ -1,3 +1,4 @@
+using Microsoft.Licensing.Utils;
 /// <summary>
 /// A read-only style view over feature lock data, with lookup by position or by feature name.
 /// </summary>

@@ -1,3 +1,4 @@
+using Microsoft.Licensing;
 /// <summary>
 /// Holds the current license stores keyed by StoreId and syncs them with what the providers report.
 /// Stores dropped by a sync or held at Dispose are disposed here.
