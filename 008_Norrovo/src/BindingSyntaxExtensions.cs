@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using Ninject.Activation;
 using Ninject.Parameters;
 using Ninject.Syntax;
-using Ninject.Planning.Bindings;
 
 internal static class BindingSyntaxExtensions {
     /// <summary>
