@@ -3,6 +3,9 @@ using System.Diagnostics;
 using System.Linq;
 using Ninject;
 using Norrovo.Distributor.Contracts;
+using Norrovo.Distributor.Contracts.Client.Allocation;
+using Norrovo.Distributor.Contracts.Client.Allocation.Checkout;
+using Norrovo.Distributor.Contracts.Client.Allocation.FeatureLeasing;
 using Norrovo.Distributor.Contracts.Client.Diagnostics;
 using Norrovo.Distributor.Contracts.Server;
 using Norrovo.Distributor.Server.HostedApplications;
@@ -44,6 +47,10 @@ namespace Norrovo.Distributor.Tests
             var names = Kernel.GetAll<NamedService>().Select(s => s.Name).ToList();
 
             Assert.Contains(typeof(IServiceVersion).FullName, names);
+            foreach (var contract in new[] { typeof(IBatchAllocation), typeof(IBatchCheckout), typeof(IAcquireFeatures), typeof(ICheckoutManagement), typeof(IFeatureLeaseAllocation) })
+            {
+                Assert.Contains(contract.FullName, names);
+            }
             Assert.Equal(names.Count, names.Distinct().Count());
         }
 
@@ -63,11 +70,22 @@ namespace Norrovo.Distributor.Tests
         [InlineData("BatchProductConfigurationService")]
         [InlineData("ServiceHealthService")]
         [InlineData("ServiceInformationService")]
+        [InlineData("BatchAllocationService")]
+        [InlineData("BatchCheckoutService")]
+        [InlineData("AcquireFeaturesService")]
+        [InlineData("CheckoutManagementService")]
+        [InlineData("FeatureLeaseAllocationService")]
         public void ServicesOverTheDistributorRuntimeAreRefusedByTheRuntime(string className)
         {
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));
         }
     
+
+        [Fact]
+        public void TheServicesInstallerIsRefusedByTheRuntime()
+        {
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => new PermutationInstaller()));
+        }
 
         [Fact]
         public void ActivationCallsRunIntoTheRuntimesRefusal()

@@ -6,6 +6,6 @@ using Distributor = Norrovo.Distributor.Services.Core;
 public class PermutationInstaller : Norrovo.Licensing.Installation.PermutationInstallerBase
 {
     public PermutationInstaller() :
-        base(cw2072_6e3db.ndy)
+        base(Norrovo.Distributor.Services.DistributorRuntime.PermutationShortCode)
     { }
 }

@@ -19,13 +19,13 @@ namespace Norrovo.Distributor.Services
 	{
 		private readonly LicenseSigner signer;
 		
-		private readonly ProductCatalog products;
+		private readonly ProductRegistry products;
 		
-		private readonly ProductAllocatorFactory allocatorFactory;
+		private readonly IProductAllocatorFactory allocatorFactory;
 		
 		private readonly ServerIdentity serverIdentity;
 		
-		public AllocationService(ProductAllocatorFactory factory, LicenseSigner licenseSigner, ProductCatalog catalog, ServerIdentity identity)
+		public AllocationService(IProductAllocatorFactory factory, LicenseSigner licenseSigner, ProductRegistry catalog, ServerIdentity identity)
 		{
 			allocatorFactory = factory;
 			products = catalog;
@@ -85,7 +85,7 @@ namespace Norrovo.Distributor.Services
 			ClientContext a = ReadClientContext(context, serverIdentity.GetKey());
 			// Any failure in reading the context or finding the allocator surfaces before anything
 			// is relinquished.
-			ProductAllocator b = allocatorFactory.ForProduct(ClientContextExtensions.ToProductId(a));
+			ProductAllocator b = allocatorFactory.Create(ClientContextExtensions.ToProductId(a));
 			b.Relinquish(context);
 		}
 		
@@ -94,7 +94,7 @@ namespace Norrovo.Distributor.Services
 		/// returns allocations for a product instance.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public byte[] Checkout(System.Collections.Generic.IDictionary<string, byte[]> context, PoolId poolId, System.DateTime baseTime, System.TimeSpan duration)
+		public byte[] Checkout(System.Collections.Generic.IDictionary<string, byte[]> context, Norrovo.Distributor.Contracts.PoolId poolId, System.DateTime baseTime, System.TimeSpan duration)
 		{
 			object[] a = new object[4];
 			a[0] = context;
@@ -121,7 +121,7 @@ namespace Norrovo.Distributor.Services
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Norrovo.Distributor.Contracts.Client.Allocation.Checkout.CheckoutAllocation[] Checkout(ProductInstanceId productInstanceId, PoolId poolId, System.TimeSpan duration)
+		public Norrovo.Distributor.Contracts.Client.Allocation.Checkout.CheckoutAllocation[] Checkout(ProductInstanceId productInstanceId, Norrovo.Distributor.Contracts.PoolId poolId, System.TimeSpan duration)
 		{
 			object[] a = new object[3];
 			a[0] = productInstanceId;

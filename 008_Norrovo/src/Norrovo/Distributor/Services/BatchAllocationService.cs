@@ -7,9 +7,9 @@ namespace Norrovo.Distributor.Services
     /// One shared instance, so anything it keeps between calls is seen by every client.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class BatchAllocationService : Xi2072_6e3db, IBatchAllocation, CU2072_6e3db
+    internal class BatchAllocationService : AllocationService, IBatchAllocation, IClientEndpoint
     {
-        public BatchAllocationService( Rh2072_6e3db allocator, RS2072_6e3db sessionStore, CA2072_6e3db serviceContext, cO2072_6e3db allocationSettings ) : 
+        public BatchAllocationService( IProductAllocatorFactory allocator, Cryptograph.LicenseSigner sessionStore, Products.ProductRegistry serviceContext, ServerIdentity allocationSettings ) : 
                 base(allocator, sessionStore, serviceContext, allocationSettings)
         {
         }

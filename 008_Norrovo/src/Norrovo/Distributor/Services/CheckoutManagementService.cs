@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.ServiceModel;
+using Microsoft.Licensing;
 using Norrovo.Distributor.Contracts.Client.Allocation;
 using Norrovo.Distributor.Contracts.Client.Allocation.Checkout;
-using Norrovo.Distributor.Core.Client.Allocation;
 
 namespace Norrovo.Distributor.Services
 {
@@ -12,11 +14,28 @@ namespace Norrovo.Distributor.Services
     /// this endpoint.
     /// </summary>
     [ServiceBehavior (InstanceContextMode = InstanceContextMode.Single)]
-    internal class CheckoutManagementService : Xi2072_6e3db, ICheckoutManagement, Cg2072_6e3db, CU2072_6e3db
+    internal class CheckoutManagementService : AllocationService, ICheckoutManagement, IProductInstanceAllocation, IClientEndpoint
     {
-        public CheckoutManagementService( Rh2072_6e3db allocator, RS2072_6e3db sessionStore, CA2072_6e3db serviceContext, cO2072_6e3db allocationSettings ) : 
+        public CheckoutManagementService( IProductAllocatorFactory allocator, Cryptograph.LicenseSigner sessionStore, Products.ProductRegistry serviceContext, ServerIdentity allocationSettings ) : 
                 base(allocator, sessionStore, serviceContext, allocationSettings)
         {
+        }
+
+        /// <summary>
+        /// Same as the context overload on BatchCheckoutService, but keyed by a product instance
+        /// and run through its own protected body.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Checkin(ProductInstanceId productInstanceId)
+        {
+            SLMRuntime.ExecuteMethod(this, "ae62973629784ad0a00d9436f2cbac16", "", new object[] { productInstanceId }, null, null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PoolAvailability[] AvailableCheckouts(ProductInstanceId productInstanceId)
+        {
+            var checkoutPools = SLMRuntime.ExecuteMethod(this, "df0879a96e3a486999bba2474d0574f6", "", new object[] { productInstanceId }, null, null);
+            return (PoolAvailability[])checkoutPools;
         }
     }
 }

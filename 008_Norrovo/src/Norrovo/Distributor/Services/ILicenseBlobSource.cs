@@ -17,4 +17,12 @@ namespace Norrovo.Distributor.Services
     internal interface IClientEndpoint
     {
     }
+
+    /// <summary>
+    /// Marks a service that allocates for a product instance (ProductInstanceId) rather than a
+    /// client context.
+    /// </summary>
+    internal interface IProductInstanceAllocation
+    {
+    }
 }

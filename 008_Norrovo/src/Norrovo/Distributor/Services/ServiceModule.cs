@@ -62,6 +62,7 @@ namespace Norrovo.Distributor.Services {
             Bind<DistributorRuntime>().ToSelf().InSingletonScope();
             Bind<ILicenseBlobSource>().ToMethod(c => c.Kernel.Get<DistributorRuntime>());
             Bind<INamedUserRepositoryFactory>().To<NamedUserRepositoryFactory>();
+            Bind<IProductAllocatorFactory>().To<ProductAllocatorFactory>();
             Bind<INamedUserRepository>().To<NamedUserRepository>();
             Bind<IProductStore>().To<Products.Data.LicenseStore>();
             Bind<IProductLicenseStore>().To<Products.Data.LicenseStore>();
