@@ -155,13 +155,19 @@ namespace Norrovo.Distributor.Tests
     [Collection("Host")]
     public class SiteWithoutServicesTests
     {
-        [Fact]
-        public void PagesThatNeedTheServicesSayTheServiceIsNotRunning()
+        /// <summary>
+        /// A product name with a space reaches its controller, whose call finds no service, rather
+        /// than ASP.NET's path validation.
+        /// </summary>
+        [Theory]
+        [InlineData("/Activation/History")]
+        [InlineData("/Product/For/Demo%20Product/1.0")]
+        public void PagesThatNeedTheServicesSayTheServiceIsNotRunning(string path)
         {
             var site = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../009_NorrovoDistributorWeb/src"));
             using (new WebServer.AspNetServer(8732, "/", site))
             {
-                var request = (HttpWebRequest)WebRequest.Create("http://localhost:8732/Activation/History");
+                var request = (HttpWebRequest)WebRequest.Create("http://localhost:8732" + path);
                 request.AllowAutoRedirect = false;
                 using (var response = (HttpWebResponse)request.GetResponse())
                 {

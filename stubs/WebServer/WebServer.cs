@@ -47,7 +47,7 @@ namespace WebServer
                 var request = context.Request;
                 var body = new MemoryStream();
                 request.InputStream.CopyTo(body);
-                var response = _host.Process(request.HttpMethod, request.Url.AbsolutePath, request.Url.Query.TrimStart('?'),
+                var response = _host.Process(request.HttpMethod, Uri.UnescapeDataString(request.Url.AbsolutePath), request.Url.Query.TrimStart('?'),
                     request.Headers.AllKeys, request.Headers.AllKeys.Select(k => request.Headers[k]).ToArray(), body.ToArray(), request.RemoteEndPoint.Address.ToString());
                 context.Response.StatusCode = response.Status;
                 for (var i = 0; i < response.HeaderNames.Length; i++)
