@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Ninject;
+using Ninject.Parameters;
 using Norrovo.Distributor.Contracts;
 using Norrovo.Distributor.Contracts.Client.Allocation;
 using Norrovo.Distributor.Contracts.Client.Allocation.Checkout;
@@ -10,6 +11,7 @@ using Norrovo.Distributor.Contracts.Client.Diagnostics;
 using Norrovo.Distributor.Contracts.Server;
 using Norrovo.Distributor.Server.HostedApplications;
 using Norrovo.Distributor.Services;
+using Norrovo.Distributor.Services.Hosting;
 using Xunit;
 
 namespace Norrovo.Distributor.Tests
@@ -80,6 +82,15 @@ namespace Norrovo.Distributor.Tests
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => Service<object>(className)));
         }
     
+
+        [Fact]
+        public void ServiceHostsCarryTheLoggingBehaviourWhoseOpeningTheRuntimeRefuses()
+        {
+            var host = Kernel.Get<SingletonServiceHost>(new ConstructorArgument("singletonInstance", Service<object>("ServiceVersion")));
+
+            Assert.Contains(host.Description.Behaviors, b => b is LoggingServiceBehavior);
+            AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => host.Open()));
+        }
 
         [Fact]
         public void TheServicesInstallerIsRefusedByTheRuntime()

@@ -100,40 +100,31 @@ namespace Norrovo.Distributor.Tests
         }
 
         /// <summary>
-        /// Every page that looks its product up first: the product list service is refused by the
-        /// licensing runtime, so it does not answer and the site shows its general error page.
+        /// Every page that calls a service: the runtime refuses each service host, so none answers.
+        /// A product name with a space reaches its controller rather than ASP.NET's path validation.
         /// </summary>
         [Theory]
         [InlineData("/Product/Select")]
-        [InlineData("/Product/For/Pro/1.0")]
+        [InlineData("/Product/For/Demo%20Product/1.0")]
         [InlineData("/Pool/For/Pro/1.0")]
         [InlineData("/Usage/Select")]
         [InlineData("/Usage/PoolUsageTable/Pro/1.0")]
         [InlineData("/NamedUser")]
         [InlineData("/NamedUser/Assign/Pro/1.0?username=ann&days=1")]
         [InlineData("/NamedUser/Unassign/Pro/1.0?username=ann")]
-        public void PagesOfAProductShowTheErrorPageWhileTheProductListIsRefused(string path)
+        [InlineData("/Activation/History")]
+        public void PagesThatCallTheServicesSayTheServiceIsNotRunning(string path)
         {
-            Assert.Equal("/content/ysod.htm", RedirectOf(Send(path)));
+            Assert.Equal("/content/servicenotrunning.htm", RedirectOf(Send(path)));
         }
 
-        /// <summary>
-        /// The activation service runs, but each call runs into the runtime's refusal: a fault that
-        /// the site answers with the installation error page.
-        /// </summary>
         [Theory]
         [InlineData("/Activation/Add", "ActivationKey=ABCDE-FGHIJ-KLMNO-PQRST&PostToken=5e3b8a4e-0f43-4c21-9c59-5a0b8d6f2e11&OnlineActivation=true")]
         [InlineData("/Activation/Manual", "ActivationKey=ABCDE-FGHIJ-KLMNO-PQRST")]
-        public void ActivationFormsRunIntoTheRefusalAsAnInstallationError(string path, string form)
+        public void ActivationFormsSayTheServiceIsNotRunningWhenPosted(string path, string form)
         {
             Assert.Contains("<form action=\"" + path + "\" method=\"post\">", Page(path));
-            Assert.Equal("/content/installationerror.htm", RedirectOf(Post(path, form)));
-        }
-
-        [Fact]
-        public void ActivationHistoryRunsIntoTheRefusalAsAnInstallationError()
-        {
-            Assert.Equal("/content/installationerror.htm", RedirectOf(Send("/Activation/History")));
+            Assert.Equal("/content/servicenotrunning.htm", RedirectOf(Post(path, form)));
         }
 
         [Fact]
@@ -149,31 +140,6 @@ namespace Norrovo.Distributor.Tests
 
             Assert.Equal("/Activation/Manual", RedirectOf(Send("/Activation/Upload", "POST", "multipart/form-data; boundary=b", body)));
             Assert.Contains("The file is not a valid license file.", Page("/Activation/Manual"));
-        }
-    }
-
-    [Collection("Host")]
-    public class SiteWithoutServicesTests
-    {
-        /// <summary>
-        /// A product name with a space reaches its controller, whose call finds no service, rather
-        /// than ASP.NET's path validation.
-        /// </summary>
-        [Theory]
-        [InlineData("/Activation/History")]
-        [InlineData("/Product/For/Demo%20Product/1.0")]
-        public void PagesThatNeedTheServicesSayTheServiceIsNotRunning(string path)
-        {
-            var site = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../009_NorrovoDistributorWeb/src"));
-            using (new WebServer.AspNetServer(8732, "/", site))
-            {
-                var request = (HttpWebRequest)WebRequest.Create("http://localhost:8732" + path);
-                request.AllowAutoRedirect = false;
-                using (var response = (HttpWebResponse)request.GetResponse())
-                {
-                    Assert.EndsWith("/content/servicenotrunning.htm", response.Headers["Location"]);
-                }
-            }
         }
     }
 }
