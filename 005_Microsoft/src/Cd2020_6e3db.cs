@@ -12,7 +12,7 @@ internal class Cd2020_6e3db : EN2020_6e3db<Microsoft.Licensing.IFeatureLockData>
     {
         get
         {
-            return base.fdh(index);
+            return base.ItemAtIndex(index);
         }
     }
 
@@ -20,7 +20,7 @@ internal class Cd2020_6e3db : EN2020_6e3db<Microsoft.Licensing.IFeatureLockData>
     {
         get
         {
-            return base.fdi(name, (Microsoft.Licensing.IFeatureLockData item) => item.FeatureName);
+            return base.ItemForName(name, (Microsoft.Licensing.IFeatureLockData item) => item.FeatureName);
         }
     }
 

@@ -45,7 +45,7 @@ internal class UG2020_6e3db : SerializableBase
     
     public override void Process(BinaryObjectWriter writer)
     {
-        this.bjv(writer);
+        this.WriteVersion(writer);
         writer.BeginBlob();
         writer.WriteValue(itemName);
         writer.WriteValue(itemValue);
@@ -54,7 +54,7 @@ internal class UG2020_6e3db : SerializableBase
     
     public override void Handle(BinaryObjectReader reader)
     {
-        this.wfh(reader);
+        this.ReadVersion(reader);
         reader.ReadBlob();
         itemName = reader.ReadString();
         itemValue = reader.ReadUInt32();

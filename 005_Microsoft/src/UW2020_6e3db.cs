@@ -19,7 +19,7 @@ internal sealed class UW2020_6e3db : SerializableBase
     
     public UW2020_6e3db(byte[] data)
     {
-        this.wff(data);
+        this.DeserializeFromBytes(data);
     }
     
     public string uud
@@ -44,7 +44,7 @@ internal sealed class UW2020_6e3db : SerializableBase
     
     public override void Process(BinaryObjectWriter writer)
     {
-        this.bjv(writer);
+        this.WriteVersion(writer);
         writer.BeginBlob();
         writer.WriteValue(itemName);
         writer.WriteValue(itemValue);
@@ -53,7 +53,7 @@ internal sealed class UW2020_6e3db : SerializableBase
     
     public override void Handle(BinaryObjectReader reader)
     {
-        this.wfh(reader);
+        this.ReadVersion(reader);
         reader.ReadBlob();
         itemName = reader.ReadString();
         itemValue = reader.ReadString();

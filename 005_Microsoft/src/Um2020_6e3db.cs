@@ -26,7 +26,7 @@ internal class Um2020_6e3db : SerializableBase
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
     public Um2020_6e3db(byte[] data)
     {
-        this.wff(data);
+        this.DeserializeFromBytes(data);
     }
     
     public LicenseStoreType yql
@@ -47,14 +47,14 @@ internal class Um2020_6e3db : SerializableBase
     
     public override void Process(BinaryObjectWriter writer)
     {
-        this.bjv(writer);
+        this.WriteVersion(writer);
         writer.WriteValue(((byte)(storeType)));
         writer.WriteValue(storeName);
     }
     
     public override void Handle(BinaryObjectReader reader)
     {
-        this.wfh(reader);
+        this.ReadVersion(reader);
         storeType = ((LicenseStoreType)(reader.ReadByteValue()));
         storeName = reader.ReadString();
     }

@@ -3,9 +3,9 @@ using Products = Norrovo.Distributor.Services.Products;
 
 internal class FeatureUsageValidator
 {
-    private readonly cw2072_6e3db permutation;
+    private readonly Norrovo.Distributor.Services.DistributorRuntime permutation;
 
-    public FeatureUsageValidator(cw2072_6e3db permutation)
+    public FeatureUsageValidator(Norrovo.Distributor.Services.DistributorRuntime permutation)
     {
         this.permutation = permutation;
     }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Microsoft.Licensing.Permutation;
 
 // ReSharper disable once CheckNamespace
 internal class InstanceLesseeKey : zm2072_6e3db

@@ -6,18 +6,8 @@ namespace Norrovo.Distributor.Services
     using System.Xml;
 
     using Norrovo.Distributor.Contracts.Client;
-    using Norrovo.Distributor.Contracts.Client.Acquisition;
     using Norrovo.Distributor.Contracts.Client.Diagnostics;
     using Norrovo.Distributor.Core;
-    using Norrovo.Distributor.Core.Composition;
-    using Norrovo.Distributor.Core.Configuration;
-    using Norrovo.Distributor.Core.Cryptography;
-    using Norrovo.Distributor.Core.License.Activation;
-    using Norrovo.Distributor.Core.Utility;
-    using Norrovo.Distributor.Internal.Cryptography;
-    using Norrovo.Distributor.Messages;
-    using Norrovo.Distributor.Messages.Internal;
-    using Norrovo.Distributor.Messages.Messages;
 
     /// <summary>
     /// Holds the state for one cookie: name, key, seed, expiry time and id.

@@ -1,7 +1,5 @@
 using Microsoft.Licensing;
 using ProtoBuf.Meta;
-using SAI = Norrovo.Distributor.Contracts.Client.ActivationInterface;
-using DST = Norrovo.Distributor.Contracts.Client.Types;  
 
 namespace Norrovo.Distributor.Services{
 internal static class FeatureEntryExtensions

@@ -10,9 +10,9 @@ namespace Norrovo.Distributor.Services.Allocation.Reports
         /// now 09:58 gives 2 minutes; now 10:05 gives zero. Pass a UTC time so both sides use the
         /// same clock.
         /// </summary>
-        internal static TimeSpan GetRemaining(this AllocationContext leaseContext, DateTime utcNow)
+        internal static TimeSpan GetRemaining(this LeaseContextData leaseContext, DateTime utcNow)
         {
-            var timeSpan = leaseContext.ExpiresAt.Subtract(utcNow);
+            var timeSpan = leaseContext.ExpiresAtUtc.Subtract(utcNow);
             return timeSpan < TimeSpan.Zero ? TimeSpan.Zero : timeSpan;
 
         }
