@@ -109,6 +109,7 @@ namespace Norrovo.Licensing.Installation
         /// </summary>
         public void Install()
         {
+            VerifyInstallationNotVirtualized();
             m_customizations.InitializeStorageRepository();
         }
 
