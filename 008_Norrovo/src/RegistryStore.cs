@@ -147,8 +147,7 @@ class RegistryStore : StorageProvider
         try
         {
             // Up to five attempts with a random pause of 0 to 49 ms between them to ride out
-            // transient registry errors. If all five fail, the method returns without throwing;
-            // only the failure to open or create the key escapes the loop.
+            // transient registry errors. If all five fail, the last error is thrown to the caller.
             for (int i = 0; i < 5; i++)
             {
                 using (RegistryKey key = this.keyAccess.OpenOrCreate(subKey))
@@ -169,6 +168,10 @@ class RegistryStore : StorageProvider
                     {
                         Log.Write(LogSeverity.Warning, string.Format("Set value error {0} details {1}", ex.GetType(), ex.Message));
                         System.Threading.Thread.Sleep(new Random().Next(50));
+                        if (i == 4)
+                        {
+                            throw;
+                        }
                     }
                 }
             }

@@ -142,7 +142,7 @@ namespace Norrovo.Runtime.Core.Storage {
             System.Threading.Monitor.Enter(@lock);
             try {
                 // Up to five attempts, each followed by a random pause of 0 to 49 ms, to ride out
-                // transient contention. If all five fail, the method returns without throwing.
+                // transient contention. If all five fail, the last error is thrown to the caller.
                 int iAttempt = 0;
                 do {
                     ++ iAttempt;
@@ -163,6 +163,9 @@ namespace Norrovo.Runtime.Core.Storage {
                         catch (Exception e) {
                             Log.Write(LogSeverity.Error, string.Format("Set value error {0} details {1}", e.GetType(), e.Message));
                             System.Threading.Thread.Sleep(new Random().Next(50));
+                            if (iAttempt >= 5) {
+                                throw;
+                            }
                             continue;
                         }
                     }
