@@ -91,9 +91,16 @@ internal sealed class BinaryObjectReader : SerializationContext, IDisposable
         Array result = Array.CreateInstance(elementType, length);
         if (elementType == typeof(byte))
         {
-            // Read may return fewer bytes than length when the stream ends early; the rest of the
-            // array stays zero.
-            reader.Read((byte[])result, 0, length);
+            // Read may return fewer bytes than length, so reading goes on until the array is
+            // full; a stream that ends early raises EndOfStreamException.
+            int offset = 0;
+            while (offset < length)
+            {
+                int read = reader.Read((byte[])result, offset, length - offset);
+                if (read <= 0)
+                    throw new EndOfStreamException();
+                offset += read;
+            }
         }
         else
         {

@@ -288,9 +288,16 @@ sealed class BinaryDeserializer : BinarySerializerBase, IDisposable
 
         if (elementType == typeof(byte))
         {
-            // A single Read call may return fewer than count bytes on a short stream; the unread
-            // tail stays zero and no error is raised.
-            br.Read((byte[])array, 0, count);
+            // A single Read call may return fewer than count bytes, so reading continues until the
+            // array is filled; a stream that ends early raises EndOfStreamException.
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = br.Read((byte[])array, offset, count - offset);
+                if (read <= 0)
+                    throw new EndOfStreamException();
+                offset += read;
+            }
         }
         else
         {
