@@ -65,6 +65,11 @@ namespace Norrovo.Distributor.Web.Controllers
                                     string.Format("The user {0} cannot be assigned as there is currently no availability for the duration {1}.", username, lockDays)
                             };
                     }
+
+                    return new JsonResult()
+                    {
+                        Data = "The user " + username + " cannot be assigned."
+                    };
                 }
             }
 
