@@ -29,7 +29,7 @@ namespace Norrovo.Distributor.Web.Controllers
             }
             var summary = _poolServices.Summary(product);
 
-            return View();
+            return View(summary);
         }
     }
 }
