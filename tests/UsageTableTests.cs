@@ -52,6 +52,24 @@ namespace Norrovo.Distributor.Tests
         }
 
         [Fact]
+        public void SharedTagValuesStandUnderTheirHeadersWhateverTheLesseesTagOrder()
+        {
+            var summary = new UsageSummary
+            {
+                Content = new PoolContent { Resources = new[] { Limited(5) } },
+                Usages = new Usage[] { Lease("ann", 10, "a", "site=x", "dept=d"), Lease("bob", 20, "a", "dept=e", "site=y") },
+            };
+
+            var model = UsageModelMapper.MapToModel(summary);
+
+            Assert.Equal(2, model.LeaseTagHeaders.Length);
+            for (var i = 0; i < model.LeaseTagHeaders.Length; i++)
+            {
+                Assert.Equal(model.LeaseTagHeaders[i] == "site" ? "y" : "e", model.Leases[1].LeaseTagValues[i]);
+            }
+        }
+
+        [Fact]
         public void AnUnlimitedResourceMakesThePoolUnlimited()
         {
             var summary = new UsageSummary

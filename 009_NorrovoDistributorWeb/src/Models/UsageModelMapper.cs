@@ -94,7 +94,7 @@ namespace Norrovo.Distributor.Web.Models
       var firstUsage = usages.First();
       // Shared values come from the first lease. The header rule makes them equal across all of
       // this lessee's leases.
-      var commonColumnsForLessee = firstUsage.Tags.Where(t => commonLeaseHeaders.Contains(t.Key)).Select(t => (object)t.Value);
+      var commonColumnsForLessee = commonLeaseHeaders.Select(k => (object)firstUsage.Tags.First(t => t.Key == k).Value);
       var leaseItems = usages.Select(u =>
       {
         var rowRawTags = u.Tags.ToArray();
