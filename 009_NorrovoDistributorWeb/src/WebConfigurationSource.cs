@@ -8,9 +8,9 @@ namespace Norrovo.Distributor.Web
   {
     public Configuration Configuration
     {
-      // Opens the configuration again on every get. A null path means the web.config at the
+      // Opens the configuration again on every get. The "~" path means the web.config at the
       // application root.
-      get { return WebConfigurationManager.OpenWebConfiguration(null); }
+      get { return WebConfigurationManager.OpenWebConfiguration("~"); }
     }
   }
 }
