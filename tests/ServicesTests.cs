@@ -118,7 +118,7 @@ namespace Norrovo.Distributor.Tests
         [Fact]
         public void UsageSummaryRunsIntoTheRuntimesRefusal()
         {
-            var usage = Service<IUsageSummary>("Allocation.Cx2072_6e3db");
+            var usage = Service<IUsageSummary>("Allocation.UsageSummaryService");
 
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => usage.Summarize(new ProductId { Name = "P", Version = "1.0" })));
         }

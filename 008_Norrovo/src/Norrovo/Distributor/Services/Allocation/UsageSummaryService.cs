@@ -7,9 +7,9 @@ namespace Norrovo.Distributor.Services.Allocation
     /// One instance answers every call, so any state the base holds is shared across requests.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    internal class Cx2072_6e3db : ReportVisitor, IUsageSummary
+    internal class UsageSummaryService : ReportVisitor, IUsageSummary
     {
-        public Cx2072_6e3db(Products.PoolStore context, Reports.LeaseReports repository,
+        public UsageSummaryService(Products.PoolStore context, Reports.LeaseReports repository,
             Norrovo.Distributor.Services.Allocation.Reports.UsageSummaryReport report) : base(context, repository, report)
         {
         }
