@@ -37,9 +37,9 @@ namespace Norrovo.Distributor.Services
 				.PermutationCustomizationsFor(PermutationShortCode)
 				.Customize += (s, e) =>
 				{
-					// Disabling persistent store support and pinning the machine account keeps
-					// licenses to the machine store, never a per-user store.
-					e.Customizations.PersistentStoreSupport = PersistentStoreSupport.None;
+					// Requiring the persistent store and pinning its location keeps licenses in
+					// the machine store, never a per-user store.
+					e.Customizations.PersistentStoreSupport = PersistentStoreSupport.Mandatory;
 					e.Customizations.StoreLocation = StoreLocation.Registry;
 
 				};
