@@ -34,6 +34,17 @@ namespace Norrovo.Distributor.Tests
         }
 
         [Fact]
+        public void ACachedRuntimeServesOnlyThePermutationItsEngineWasMadeFor()
+        {
+            var assembly = typeof(FactAttribute).Assembly;
+            SLMRuntimeFactory.CachedFor(assembly, "aaaaa");
+            SLMRuntimeFactory.CachedFor(assembly, "aaaaa");
+
+            var e = Assert.Throws<Microsoft.Licensing.Utils.GenException>(() => SLMRuntimeFactory.CachedFor(assembly, "bbbbb"));
+            Assert.StartsWith("Mismatch 'aaaaa' != 'bbbbb'", e.Message);
+        }
+
+        [Fact]
         public void ThePermutationBesideTheRuntimeGivesItsShortId()
         {
             Assert.Equal("6e3db", RedistributableAssemblyNameFormatter.Probing.Permutations.DerivePermutationShortCodeFromPermutationsBeside(typeof(SLMRuntime).Assembly));

@@ -77,12 +77,16 @@ namespace Microsoft.Licensing
 				Log.Write(LogSeverity.Error, "Runtime created referring to self as associatedAssembly");
 			}
 
-            // The cached path reuses an existing engine for the assembly and ignores the id passed
-            // in that case.
+            // The cached path reuses an existing engine for the assembly; an id passed in must
+            // match the one that engine serves.
             m_licensedAssembly = fCached 
                                  ? CachedFor(associatedAssembly, permutationShortId)
                                  : new LicenseStoreEngine(associatedAssembly, permutationShortId);
 
+            if (fCached)
+            {
+                UnInitialize2(permutationShortId);
+            }
 
             if (!fCached)
             {
@@ -226,7 +230,6 @@ namespace Microsoft.Licensing
             Monitor.Enter(lockType3);
             try
             {
-                s_Cache.Clear();
                 if (s_Cache.Count != 0)
                 {
                     Log.Write
@@ -236,6 +239,7 @@ namespace Microsoft.Licensing
                             s_Cache.Count
                         );
                 }
+                s_Cache.Clear();
             }
             finally
             {
