@@ -27,5 +27,17 @@ namespace Norrovo.Distributor.Tests
             Assert.Null(LimitConversions.ToOptionalDate(new DateTime(3001, 1, 1)));
             Assert.Equal(int.MaxValue, LimitConversions.ClampToInt(uint.MaxValue));
         }
+
+        [Fact]
+        public void HeartbeatGrantsAreSkippedOnlyWhenAskedAndOtherGrantsAlwaysCount()
+        {
+            var heartbeat = new LicenceGrant(1, 1, true);
+            var plain = new LicenceGrant(1, 1, false);
+
+            Assert.False(heartbeat.IsApplicable(skipHeartbeat: true));
+            Assert.True(heartbeat.IsApplicable());
+            Assert.True(plain.IsApplicable(skipHeartbeat: true));
+            Assert.True(plain.IsApplicable());
+        }
     }
 }

@@ -23,9 +23,9 @@ internal class LicenceGrant
     }
     internal Boolean IsApplicable(Boolean skipHeartbeat = false)
     {
-        // Heartbeat grants count only when skipHeartbeat is true, while all other grants always
+        // Heartbeat grants are skipped when skipHeartbeat is true, while all other grants always
         // count.
-        return skipHeartbeat || !isHeartbeat;
+        return !skipHeartbeat || !isHeartbeat;
     }
     public Boolean IsLast()
     {
