@@ -11,6 +11,7 @@ using Norrovo.Distributor.Contracts.Client.Diagnostics;
 using Norrovo.Distributor.Contracts.Server;
 using Norrovo.Distributor.Server.HostedApplications;
 using Norrovo.Distributor.Services;
+using Norrovo.Distributor.Services.Allocation.Repository;
 using Norrovo.Distributor.Services.Hosting;
 using Xunit;
 
@@ -121,6 +122,19 @@ namespace Norrovo.Distributor.Tests
             var usage = Service<IUsageSummary>("Allocation.UsageSummaryService");
 
             AssertRefusedByTheRuntime(Assert.ThrowsAny<Exception>(() => usage.Summarize(new ProductId { Name = "P", Version = "1.0" })));
+        }
+
+        [Fact]
+        public void UsageLogOpensAFirstSeenLesseeThenLogsItsAcquiredFeatures()
+        {
+            var repository = log4net.LogManager.CreateRepository(Guid.NewGuid().ToString());
+            var memory = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(repository, memory);
+            var audit = new AllocationOperationAudit(log4net.LogManager.GetLogger(repository.Name, "Usage"));
+
+            audit.Audit(null, new[] { new KnownContext(new LesseeIdentity(null, new byte[] { 1 }, new byte[] { 2 }, "ann"), new[] { "a", "b" }) });
+
+            Assert.Equal(new[] { "ann,OpenSession", "ann,Acquired,a,b" }, memory.GetEvents().Select(e => e.RenderedMessage));
         }
 
         [Fact]

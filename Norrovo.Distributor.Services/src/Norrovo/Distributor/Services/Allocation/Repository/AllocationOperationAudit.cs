@@ -23,12 +23,13 @@ namespace Norrovo.Distributor.Services.Allocation.Repository
         public void Audit(IEnumerable<KnownContext> current, IEnumerable<KnownContext> next)
         {
             // A null current means there is no earlier state, so every next context is logged as
-            // an open session, with its features on the same line.
+            // opened, then as having acquired its features.
             if (current == null)
             {
                 foreach (var context in next)
                 {
-                    Write(context.Context.DisplayName, UsageEventType.OpenSession, context.Features);
+                    Write(context.Context.DisplayName, UsageEventType.OpenSession);
+                    Write(context.Context.DisplayName, UsageEventType.Acquired, context.Features);
                 }
                 return;
             }
