@@ -238,7 +238,7 @@ namespace Microsoft.Licensing.Utils {
         /// </summary>
         void LockData() {
             // An abandoned mutex is still owned by this thread, so it is logged and the method
-            // proceeds. Other failures are logged too, and the monitor is still taken.
+            // proceeds. Other failures reach the caller, and the monitor is not taken.
             try {
                 // Lock over the mutex
                 if (!m_sharedMutex.WaitOne()) {
@@ -246,9 +246,6 @@ namespace Microsoft.Licensing.Utils {
                 }
             }
             catch (AbandonedMutexException ex) {
-                Log.Write(ex);
-            }
-            catch (Exception ex) {
                 Log.Write(ex);
             }
 
