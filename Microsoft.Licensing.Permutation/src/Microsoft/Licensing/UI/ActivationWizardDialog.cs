@@ -633,16 +633,15 @@ namespace Microsoft.Licensing.UI
 				}
 				
 				int nStartTime = Environment.TickCount;
-				
-				Application.DoEvents();
-				Thread.Sleep(1);
 
-				// Messages are pumped only once, before the wait; the loop then spins with the UI
-				// unresponsive until the time has passed. Subtracting TickCount values still gives
-				// the elapsed time when the counter wraps past int.MaxValue, because int
-				// arithmetic wraps too.
+				// Messages are pumped on each pass, so the UI stays responsive until the time has
+				// passed. Subtracting TickCount values still gives the elapsed time when the
+				// counter wraps past int.MaxValue, because int arithmetic wraps too.
 				while ((Environment.TickCount - nStartTime) < nMilliseconds)
-				{}
+				{
+					Application.DoEvents();
+					Thread.Sleep(1);
+				}
 			}
 		}
 		#endregion
@@ -898,8 +897,7 @@ namespace Microsoft.Licensing.UI
 			private ILicenseRequest CreateLicenseRequest(bool bAllPotentialDevices)
 			{
 				ILicenseServicesImpl oLicenseServicesImpl = m_oWizardForm.m_oLicenseServices;
-                // The store list returned here is not passed on; the builder adds stores through
-                // AddAvailableLicenseStores.
+                // The stores returned here are the ones the builder is given below.
                 ILicenseStore[] aoLicenseStoreList = oLicenseServicesImpl.GetAllFilesystemLicenseStores(bAllPotentialDevices);
 
                 string sActivationKey = m_oWizardForm.LicenseKey;
@@ -911,7 +909,10 @@ namespace Microsoft.Licensing.UI
 				{
 					throw new GenException("{FF72D61C-B7E6-452f-9CFB-4381F5579B73}");
 				}
-				oLicenseRequestBuilder.AddAvailableLicenseStores();
+				foreach (ILicenseStore oLicenseStore in aoLicenseStoreList)
+				{
+					oLicenseRequestBuilder.AddLicenseStore(oLicenseStore);
+				}
 
 				ILicenseRequest oLicenseRequest = oLicenseRequestBuilder.CreateRequest();
 				return oLicenseRequest;
