@@ -46,13 +46,12 @@ namespace Microsoft.Licensing {
                     // applied again each time.
                     BasicHttpBinding_IActivationWS wsProxy = this.CreateProxy(url);
                     this.AttemptActivate(wsProxy);
+                    // Completion is raised after every attempt, the first and the final included.
+                    this.OnNetworkOperationComplete();
                     // The last attempt's result stands even if the server still asks for a retry,
                     // because the loop just runs out.
                     if (!this.retry)
                         break;
-                    // Completion is raised only before a retry pause, never after the final
-                    // attempt.
-                    this.OnNetworkOperationComplete();
                     Thread.Sleep(RetryDelayMilliseconds);
                 }
             }
