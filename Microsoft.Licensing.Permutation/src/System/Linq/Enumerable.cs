@@ -110,8 +110,8 @@ namespace System.Linq
             this IEnumerable<TSource> source,
             Func<TSource, bool> predicate)
         {
-            // Both no match and more than one match throw, because they share the same
-            // defaultGetter.
+            // No match throws through this defaultGetter; more than one match throws in the
+            // helper.
             return source.Single(predicate, ()=> { throw new InvalidOperationException("sequence didn't contain exactly one match"); });
         }
 
@@ -139,9 +139,8 @@ namespace System.Linq
             {
                 case 0: return defaultGetter();
                 case 1: return candidate;
-                // More than one match takes the same path as no match, so SingleOrDefault returns
-                // the default here rather than throwing.
-                default: return defaultGetter();
+                // More than one match throws for Single and SingleOrDefault alike.
+                default: throw new InvalidOperationException("sequence contained more than one match");
             }
         }
 
