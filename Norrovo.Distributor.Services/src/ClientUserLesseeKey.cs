@@ -4,11 +4,10 @@ using System.Linq;
 internal class ClientUserLesseeKey : zm2072_6e3db
 {
     /// <summary>
-    /// The key bytes are the user hash followed by the client hash, the reverse of the parameter
-    /// order.
+    /// The key bytes are the client hash followed by the user hash, in the parameter order.
     /// </summary>
     public ClientUserLesseeKey(byte[] clientHash, byte[] userHash)
-        : base(userHash.Concat(clientHash).ToArray())
+        : base(clientHash.Concat(userHash).ToArray())
     {
         iia = true;
         ihz = true;
