@@ -247,7 +247,7 @@ internal class Ct2020_6e3db : ISLMCustomizations, IDisposable, DistributorCustom
 
   /// <summary>
   /// If no handler is subscribed, cancel keeps the caller's value and the result is false.
-  /// Otherwise cancel takes whatever the handler left in the args, which start with the flag false.
+  /// Otherwise cancel takes whatever the handler left in the args, which start with the caller's cancel.
   /// The sender is always null.
   /// </summary>
   private bool RaiseNoLicense(Fn2020_6e3db<NoLicenseHandler> getHandler, Ug2020_6e3db details, ref bool cancel)
@@ -255,7 +255,7 @@ internal class Ct2020_6e3db : ISLMCustomizations, IDisposable, DistributorCustom
     bool cancelled = cancel;
     bool flag = this.TryRaise<NoLicenseHandler>(handler =>
     {
-      NoLicenseHandlerArgs handlerArgs = new NoLicenseHandlerArgs(details.hqm, details.hqn, details.hqo, false);
+      NoLicenseHandlerArgs handlerArgs = new NoLicenseHandlerArgs(details.hqm, details.hqn, details.hqo, cancelled);
       handler((object) null, handlerArgs);
       cancelled = handlerArgs.Cancel;
     }, getHandler);
