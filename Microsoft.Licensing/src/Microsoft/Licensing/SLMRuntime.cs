@@ -83,16 +83,16 @@ namespace Microsoft.Licensing
                                  ? CachedFor(associatedAssembly, permutationShortId)
                                  : new LicenseStoreEngine(associatedAssembly, permutationShortId);
 
-            if (fCached)
-            {
-                UnInitialize2(permutationShortId);
-            }
 
             if (!fCached)
             {
                 Log.Write(LogSeverity.Verbose, "Creating uncached SLMRuntime Id {0} for {1}", permutationShortId, associatedAssembly);
                 // The Uncached Instance will dispose its LApp object.
                 m_bShouldDisposeLApp = true;
+            }
+            else
+            {
+                UnInitialize2(permutationShortId);
             }
         }
 
