@@ -70,6 +70,27 @@ namespace Norrovo.Distributor.Tests
         }
 
         [Fact]
+        public void DerivedTagsCrossTheWireAndKeepTheirKeysForTheTable()
+        {
+            var summary = new UsageSummary
+            {
+                Content = new PoolContent { Resources = new[] { Limited(5) } },
+                Usages = new Usage[] { Lease("ann", 10, "a"), Lease("bob", 20, "a") },
+            };
+            ((LeasedUsage)summary.Usages[0]).Tags = new LeaseTag[] { new CustomLeaseTag { Key = "site", Value = "x" }, new IdentityLeaseTag { Key = "id", Value = "1" } };
+            ((LeasedUsage)summary.Usages[1]).Tags = new LeaseTag[] { new CustomLeaseTag { Key = "site", Value = "y" } };
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(UsageSummary));
+            var wire = new System.IO.MemoryStream();
+            serializer.WriteObject(wire, summary);
+            wire.Position = 0;
+
+            var model = UsageModelMapper.MapToModel((UsageSummary)serializer.ReadObject(wire));
+
+            Assert.Equal(new[] { "site" }, model.LeaseTagHeaders);
+            Assert.Equal(new object[] { "y" }, model.Leases[1].LeaseTagValues);
+        }
+
+        [Fact]
         public void AnUnlimitedResourceMakesThePoolUnlimited()
         {
             var summary = new UsageSummary

@@ -13,9 +13,8 @@ namespace Norrovo.Distributor.Contracts.Server
 	public class CustomLeaseTag : LeaseTag
 	{
 		/// <summary>
-		/// Only Key is serialized here, so tags differ by this value.
+		/// This is the base tag's Key, so it is serialized once and reads the same through either type.
 		/// </summary>
-		[DataMember]
-		public string Key { get; set; }
+		public new string Key { get { return base.Key; } set { base.Key = value; } }
 	}
 }

@@ -68,6 +68,8 @@ namespace Norrovo.Distributor.Contracts.Server
     /// Tags form a key/value list, so duplicate keys are not ruled out by the contract.
     /// </summary>
     [DataContract]
+    [KnownType(typeof(IdentityLeaseTag))]
+    [KnownType(typeof(CustomLeaseTag))]
     public class LeaseTag
     {
         [DataMember]
