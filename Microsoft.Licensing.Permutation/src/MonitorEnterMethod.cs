@@ -46,7 +46,7 @@ internal class MonitorEnterMethod {
                 throw new Norrovo.Engine.EngineException("{6519824C-A1A9-4B7F-9138-80D578C678C1}");
             }
             bool lockTaken = lockTakenSlot.bxe.imt();
-            object[] arguments = new object[]{lockObject, lockTaken};
+            object[] arguments = new object[]{lockObject.oye, lockTaken};
             try {
                 // Arguments are passed as an array so the ref parameter's final value can be read
                 // from index 1.
